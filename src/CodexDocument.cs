@@ -13,3 +13,9 @@ public abstract class CodexDocument : CodexBase
 
     public abstract CodexDocumentType DocumentType { get; }
 }
+
+public enum CodexDocumentType
+{
+    Collection,
+    ConfigFile
+}

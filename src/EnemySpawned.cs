@@ -1144,6 +1144,8 @@ public class EnemySpawned : CharacterBase {
         return false;
     }
 
+	public void Setup( CharacterBaseInfo info ) { Setup(info, new Dictionary<string, object>()); }
+
 	public void Setup( CharacterBaseInfo info, Dictionary<string, object> customInfo ) {
         base.Setup();
 		this.Info = info;

@@ -9,7 +9,7 @@ public static class LivesController
     
     static long GetLifeIntervalInSystemTicks()
     {
-        return lifeIntervalMinutes * DateTime.TicksPerMinute;
+        return lifeIntervalMinutes * TimeSpan.TicksPerMinute;
     }
     
     // This polls the timer to see if we've rolled over
@@ -113,7 +113,7 @@ public static class LivesController
         long currentFileTime = DateTime.Now.ToFileTime();
         
         long timeDif = nTimeOfNextLife - currentFileTime;
-        timeDif /= DateTime.TicksPerMillisecond;
+        timeDif /= TimeSpan.TicksPerMillisecond;
         timeDif /= 1000;
         return Math.Max(timeDif, 0);
     }

@@ -215,9 +215,9 @@ public class SFXPlayer : MonoBehaviour
 		return audioSource; // return the AudioSource reference
 	}
 	
-	public AudioSource PlayNamedSound(string soundName, float fVolume, bool bLoop)
+	public AudioSource PlayNamedSound(string soundName, float volume = 1f, bool bLoop = false)
 	{
-        if (!PersistentData.bSoundOn) fVolume = 0;
+        if (!PersistentData.bSoundOn) volume = 0;
 		if(m_LoadedSounds == null)
 		{
 			Debug.Log("Sounds are not loaded!");
@@ -226,7 +226,7 @@ public class SFXPlayer : MonoBehaviour
 		if(m_LoadedSounds.ContainsKey(soundName))
 		{
 			if ( PersistentData.bSoundOn )
-				return PlaySoundClip (m_LoadedSounds [soundName], fVolume, bLoop);
+				return PlaySoundClip (m_LoadedSounds [soundName], volume, bLoop);
 		}
 		else
 		{

@@ -73,6 +73,12 @@ public class Tile : MonoBehaviour
 		}
 	}
 
+	public void vSetBorder(bool bShow)
+	{
+		letterLabel.enabled = bShow;
+		scoreLabel.enabled = bShow;
+	}
+
 	public void setLetter(char _letter)
 	{
 		letter = _letter;

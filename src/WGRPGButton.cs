@@ -6,7 +6,6 @@
  * message only while idle, so clicks during a fade are dropped.
  */
 using UnityEngine;
-using WGB.CommonData;
 
 public class WGRPGButton : MonoBehaviour {
 

@@ -1,0 +1,9 @@
+public enum BoardPower
+{
+    None,
+    DoubleLetter,
+    TripleLetter,
+    DoubleWord,
+    TripleWord,
+    AttackAll
+}

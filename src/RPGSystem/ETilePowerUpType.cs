@@ -1,0 +1,12 @@
+namespace RPGSystem
+{
+    public enum ETilePowerUpType
+    {
+        none,
+        drain,
+        freeze,
+        poison,
+        health,
+        multiplier_2x
+    }
+}

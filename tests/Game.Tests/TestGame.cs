@@ -1,0 +1,52 @@
+// Test helpers: a fresh game in a temporary data folder, driven through the example player's commands.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    public abstract class TestGame : IDisposable
+    {
+        protected readonly string DataDir;
+
+        protected TestGame()
+        {
+            DataDir = Path.Combine(Path.GetTempPath(), "wordgame-test-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataDir);
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
+            Engine.Reset();
+            // Every static of the game and the service stand-ins back to its first value, as at a new start.
+            foreach (Assembly a in new[] { typeof(SaveSystem).Assembly, typeof(FB).Assembly })
+                foreach (Type t in a.GetTypes())
+                {
+                    FieldInfo[] fields = t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                    if (t.Namespace == "UnityEngine" || t.IsGenericTypeDefinition || fields.Any(f => f.IsInitOnly)) continue;
+                    foreach (FieldInfo f in fields)
+                        if (!f.IsLiteral) f.SetValue(null, f.FieldType.IsValueType ? Activator.CreateInstance(f.FieldType) : null);
+                    if (t.TypeInitializer == null) continue;
+                    // Reflection will not run a type initializer twice; a call from generated code does.
+                    DynamicMethod rerun = new DynamicMethod("rerun", null, Type.EmptyTypes, t.Module, true);
+                    ILGenerator il = rerun.GetILGenerator();
+                    il.Emit(OpCodes.Call, t.TypeInitializer);
+                    il.Emit(OpCodes.Ret);
+                    ((System.Action)rerun.CreateDelegate(typeof(System.Action)))();
+                }
+        }
+
+        public void Dispose()
+        {
+            Engine.Reset();
+            try { Directory.Delete(DataDir, true); } catch (IOException) { }
+        }
+
+        protected void StartGame() { ExamplePlayer.Scenes.Start(); }
+        protected string Run(string command) { return ExamplePlayer.Commands.Run(command); }
+        protected static T Find<T>() where T : Component { return (T)Engine.FindInScene(typeof(T)); }
+    }
+}
