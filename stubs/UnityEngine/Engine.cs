@@ -252,13 +252,7 @@ namespace UnityEngine
         internal static GameObject Find(string name)
         {
             foreach (GameObject go in s_Objects)
-            {
-                if (!go.activeInHierarchy) continue;
-                if (go.name == name || (name.Contains("/") && PathOf(go.transform).EndsWith(name.TrimStart('/')) &&
-                    (PathOf(go.transform) == name.TrimStart('/') || PathOf(go.transform).EndsWith("/" + name.TrimStart('/'))) && !name.StartsWith("/")) ||
-                    (name.StartsWith("/") && PathOf(go.transform) == name.Substring(1)))
-                    return go;
-            }
+                if (go.activeInHierarchy && (go.name == name || PathOf(go.transform) == name.TrimStart('/'))) return go;
             return null;
         }
         internal static List<Object> FindObjectsOfType(Type type)
