@@ -267,7 +267,7 @@ namespace Game.Tests
             OpenMap(3);
             FrontEndUI ui = Find<FrontEndUI>();
             List<string> hints = new List<string>();
-            for (int i = 1; i <= 13; i++) hints.Add(ui.GetComponent<TextDatabase>().GetText("Hint" + i));
+            for (int i = 1; i <= 12; i++) hints.Add(ui.GetComponent<TextDatabase>().GetText("Hint" + i));
             Run("click Level2/LevelButton/Button");
             Run("click Intro/Play");
             Assert.Equal("Level_Dynamic", Application.loadedLevelName);
