@@ -141,7 +141,7 @@ public class FrontEndUI : MonoBehaviour
         {
             Achievements.GrantAchievement("embarked");
 
-            if( !IsBlockedBehindGate() )
+            if( !IsBlockedBehindGate() && SaveGameData.iMaxLevelCompleted < levelButtons.Length )
             {
                 DoUnlock();
             }
@@ -151,7 +151,7 @@ public class FrontEndUI : MonoBehaviour
             }
 
 
-            int nUnlockedLevel = SaveGameData.iMaxLevelCompleted;
+            int nUnlockedLevel = GetLastLevelSafe();
             NumberedInfo nUpcomingLevel = GetNumberedInfoOfButton(levelButtons[nUnlockedLevel].gameObject);
             if (nUpcomingLevel && nUpcomingLevel.promptReviewIfUnlocked && !UniRate.Instance.ratedThisVersion)
             {

@@ -96,6 +96,16 @@ namespace Game.Tests
             Assert.True(Button(4).unockanim.isPlaying);
             Run("wait 2");
             Assert.Contains("Intro/Title: LEVEL 4", Run("show"));
+
+            // The last level won: no next level to unlock; the map still opens every world's gate.
+            SaveGameData.iMaxLevelCompleted = SaveGameData.iLastLevelPlayed = 120;
+            SaveGameData.m_nMaxWorldUnlocked = 6;
+            SaveSystem.SaveGame();
+            PersistentData.bLevelWasJustUnlocked = true;
+            Run("load NewFrontEnd");
+            Run("wait 4");
+            Assert.Empty(Engine.Errors);
+            Assert.False(Active("Map/World6Lock") || Active("LevelIntro"));
         }
 
         [Fact]
