@@ -55,8 +55,7 @@ namespace ExamplePlayer
                 info.myWorldNumber = w;
                 info.isWorldGate = n > 1 && (n - 1) % 20 == 0;
                 LevelButton lb = Add<LevelButton>("LevelButton", info.gameObject);
-                lb.gameObject.AddComponent<Animation>();
-                lb.unockanim = lb.GetComponent<Animation>();
+                lb.unockanim = lb.gameObject.AddComponent<Animation>();
                 Label("LevelNumber", lb.gameObject);
                 Button("Button", lb.gameObject, ui, "ShowLevelIntro", "");
                 lb.Background = Sprite("Background", lb.gameObject, "levelselect_button_grey");
@@ -65,8 +64,9 @@ namespace ExamplePlayer
                 lb.Sparkle.SetActive(false);
                 for (int s = 1; s <= 3; s++)
                 {
-                    Set(lb, "Star_" + s + "_Full", Sprite("Star" + s, lb.gameObject, "star_full"));
-                    lb.transform.Find("Star" + s).gameObject.SetActive(false);
+                    UISprite full = Sprite("Star" + s, lb.gameObject, "star_full");
+                    full.gameObject.SetActive(false);
+                    Set(lb, "Star_" + s + "_Full", full);
                     Set(lb, "Star_" + s + "_Empty", Sprite("EmptyStar" + s, lb.gameObject));
                 }
             }
