@@ -119,13 +119,16 @@ public class UIEventTrigger : MonoBehaviour
     void OnClick() { EventDelegate.Execute(onClick); }
 }
 
-// Passes the player's taps to an object: OnPress(true), OnPress(false), then OnClick, as NGUI's camera does.
+// Passes the player's taps to an object: OnPress(true), OnPress(false), then OnClick, as NGUI's camera does
+// (an object whose collider is off takes no taps).
 public class UICamera : MonoBehaviour
 {
     public static GameObject hoveredObject;
     public static bool IsHighlighted(GameObject go) { return hoveredObject == go; }
     public static void Click(GameObject go)
     {
+        Collider collider = go.GetComponent<Collider>();
+        if (collider != null && !collider.enabled) return;
         hoveredObject = go;
         go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
         if (go) go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
