@@ -296,7 +296,7 @@ public class AARManager : MonoBehaviour
 			return (SaveGameData.m_fPlayerEndHealth - 5)/(PersistentData.GetMaxHealth() - 5);
 		}
 		
-		if (SaveGameData.bSmartEraserPreviewed)
+		if (SaveGameData.bSmartPlayerEquipped)
 		{
 			return (SaveGameData.m_fPlayerEndHealth+5)/(PersistentData.GetMaxHealth()+5);
 		}

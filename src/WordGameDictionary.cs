@@ -183,7 +183,7 @@ public class WordGameDictionary
 		//--------------------------------------------------------------
 		public int Compare(CWordEntry a, CWordEntry b)
 		{
-			return (int)(a.m_hash - b.m_hash);
+			return a.m_hash.CompareTo(b.m_hash);
 		}
 
 	}

@@ -79,7 +79,7 @@ public class WordGameDictionaryMaker : MonoBehaviour
 		int numHashEntries = m_WordExportDB.Keys.Count;
 		DictionaryWriter.Write(numHashEntries);
 
-		foreach (uint k in m_WordExportDB.Keys)
+		foreach (uint k in new SortedSet<uint>(m_WordExportDB.Keys))
 		{
 			DictionaryWriter.Write(k);
 			DictionaryWriter.Write((byte)(m_WordExportDB[k].Count));

@@ -16,6 +16,7 @@ namespace ExamplePlayer
             Engine.RegisterScene(Names[1], BuildFrontEnd);
             Engine.RegisterScene(Names[2], BuildBattle);
             Engine.RegisterScene(Names[3], BuildAd);
+            Engine.RegisterScene("DictionaryMaker", BuildDictionaryMaker);
         }
 
         // Starts the game: scene 0 and its first frame, as the engine does.
