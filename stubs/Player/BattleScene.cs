@@ -80,6 +80,19 @@ namespace ExamplePlayer
             unlit.AddComponent<Renderer>();
             bc.TimerObject = wick.gameObject;
 
+            // READY, SET, SPELL: a group of letter tiles each, in the fields ReadyTiles, R_Tile... L2_Tile.
+            foreach (string[] group in new[] { new[] { "ReadyTiles", "R", "E", "A", "D", "Y" }, new[] { "SetTiles", "S", "E2", "T" },
+                new[] { "GoTiles", "S2", "P", "E3", "L", "L2" } })
+            {
+                GameObject tilesGroup = Obj(group[0], ui, false);
+                typeof(BattleController).GetField(group[0]).SetValue(bc, tilesGroup.transform);
+                for (int i = 1; i < group.Length; i++)
+                {
+                    UILabel letter = Label(group[i], tilesGroup, group[i].Substring(0, 1));
+                    letter.gameObject.SetActive(false);
+                    typeof(BattleController).GetField(group[i] + "_Tile").SetValue(bc, letter.transform);
+                }
+            }
             bc.TurnLabel = Label("TurnLabel", ui);
             bc.ValidWordInfo = Label("ValidWordInfo", ui);
             bc.WordScoreLabel = Label("WordScore", ui);

@@ -1,0 +1,108 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class BattleTests : TestGame
+    {
+        static BattleController Bc { get { return Find<BattleController>(); } }
+        static List<Tile> Tiles { get { return TileSpawner.getCmp().getTilePool(); } }
+        static List<CharacterBase> Enemies { get { return Bc.Enemies; } }
+        static Player Hero { get { return Find<Player>(); } }
+
+        // Enters a ladder level as the map does (the save names it, LevelSetup queues it, the scene loads);
+        // enemies, when given, replace the level's spawn list.
+        void Enter(int level, params string[] enemies)
+        {
+            SaveGameData.iMaxLevelCompleted = Math.Max(SaveGameData.iMaxLevelCompleted, level - 1);
+            SaveGameData.iLastLevelPlayed = PersistentData.iCurrentLevel = level;
+            SaveGameData.bPlayAdOnce = true;
+            PersistentData.LevelRoundTime(level);
+            SaveSystem.SaveGame();
+            ExamplePlayer.Scenes.Register();
+            LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, level, 1);
+            if (enemies.Length > 0) EnemySpawner.ClearSpawnInfo();
+            foreach (string enemy in enemies) EnemySpawner.AddSpawnInfo(new WaveEnemyInfo(enemy));
+            Run("load Level_Dynamic");
+            Run("wait 1.5");
+        }
+
+        // Ready, set, spell, the deal, then the player's turn.
+        void StartRound() { Run("click StartButton"); Run("wait 8"); }
+
+        // Fixes the deal's letters, as the tutorial's fixed sets do.
+        static void Deal(string letters)
+        {
+            for (int i = 0; i < letters.Length; i++)
+            {
+                Tiles[i].setLetter(letters[i]);
+                Tiles[i].setScore(TileSpawner.getCmp().nGetLetterScore(letters[i]));
+            }
+        }
+
+        void Spell(string word)
+        {
+            foreach (char c in word)
+                Run("click " + Tiles.First(t => t.letter == c && !Bc.m_selectedTiles.Contains(t)).name);
+        }
+
+        [Fact]
+        public void EnteringALevelSpawnsItsEnemiesEquipsTheHeroAndLoadsTheDictionaries()
+        {
+            SaveGameData.bBasicPlayerEquipped = false;
+            SaveGameData.bSmartPlayerEquipped = true;
+            Enter(9);
+
+            string screen = Run("show");
+            Assert.Contains("label  UI Root/TurnLabel: [000000]ROUND 1", screen);
+            Assert.Contains("sprite UI Root/Player/SmartEraser: hero_smart", screen);
+            Assert.Contains("sprite UI Root/EnemySpawner/Blinker/Character: enemy_multieye", screen);
+            Assert.Equal(new[] { "Bolt:5", "Blinker:8", "Blob:8" }, Enemies.Select(e => e.name + ":" + e.Health));
+            Assert.Equal(20, Hero.MaxHealth);
+            Assert.True(TileSpawner.m_playerDictionary.bCheckWord("THINK"));
+            Assert.True(TileSpawner.m_AIDictionary.m_allWords.Count > 30000);
+
+            StartRound();
+            screen = Run("show");
+            Assert.Contains("UI Root/EnemySpawner/Blob/Enemy_Addons(Clone)/HealthBar/Health: 8", screen);
+            Assert.Contains("UI Root/EnemySpawner/Blob/Enemy_Addons(Clone)/HealthBar/Action: 3", screen);
+        }
+
+        [Fact]
+        public void LevelOneTeachesTheGameWithTheWordThink()
+        {
+            StartGame();
+            Run("call TitleScreen.StartButton");
+            Run("wait 5");
+            Run("call BattleController.TutButtonOnClick");
+            Run("wait 3");
+            Run("call BattleController.TutButtonOnClick2");
+            Run("wait 5");
+            Run("call BattleController.TutButtonOnClick3");
+            Run("wait 2");
+            Run("call BattleController.TutButtonOnClick4");
+            Run("wait 1");
+            StartRound();
+            Assert.Contains("I bet you can't even [ff0000]THINK[000000] up a word!", Run("show"));
+            Assert.Equal("KXIXNHXT", string.Concat(Tiles.Select(t => t.letter)));
+
+            Run("click Tutorial(Clone)/Button");
+            Run("click Tile{1}");
+            Assert.Empty(Bc.m_selectedTiles);
+            Spell("THINK");
+            Run("wait 1");
+            Assert.Contains("tap the Scroodle to submit your word", Run("show"));
+            Run("click Tentacle/Enemy_Addons(Clone)/Selection");
+            Run("wait 5");
+
+            Assert.True(PersistentData.bInitialTutorialCompleted);
+            Assert.Equal(0, Enemies[0].Health);
+            Assert.Equal(1, SaveGameData.iMaxLevelCompleted);
+            Assert.Contains("label  UI Root/ReportCard/BestWord: 'THINK'", Run("show"));
+        }
+    }
+}
