@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using ExamplePlayer;
 using Xunit;
 
 namespace Game.Tests
@@ -103,6 +104,105 @@ namespace Game.Tests
             Assert.Equal(0, Enemies[0].Health);
             Assert.Equal(1, SaveGameData.iMaxLevelCompleted);
             Assert.Contains("label  UI Root/ReportCard/BestWord: 'THINK'", Run("show"));
+        }
+
+        [Fact]
+        public void ARoundStartsWithReadySetSpellTheBoardPowersADealAndThePlayersTimedTurn()
+        {
+            Enter(10);
+            Run("click StartButton");
+            Run("wait 1");
+            Assert.Contains("label  UI Root/ReadyTiles/Y: Y", Run("show"));
+            Run("wait 1");
+            Assert.Contains("label  UI Root/SetTiles/T: T", Run("show"));
+            Run("wait 1");
+            Assert.Contains("label  UI Root/GoTiles/L2: L", Run("show"));
+            Run("wait 5");
+
+            string screen = Run("show");
+            Assert.Contains("label  UI Root/Board/Slot4/Label: DL", screen);
+            Assert.Contains("sprite UI Root/Board/Slot4: tile_space_blue", screen);
+            string letters = string.Concat(Tiles.Select(t => t.letter));
+            Assert.Equal(8, letters.Length);
+            Assert.NotEmpty(TileSpawner.m_AIDictionary.GetWordList(3, 8, string.Concat("ABCDEFGHIJKLMNOPQRSTUVWXYZ".Except(letters))));
+            // Level 10 brings in the poison power-up, with its tutorial.
+            Assert.Equal(RPGSystem.ETilePowerUpType.poison, Tiles[5].powerUpInfo.eType);
+            Assert.Contains("[ff0000]Poison power-up tiles HURT YOU", screen);
+            Assert.Same(Hero, Bc.m_RoundInfo.turnOwner);
+
+            Run("click Tutorial(Clone)/Button");
+            Run("wait 2");
+            Assert.InRange(Find<SplinePathMeshBuilder>().ToTF, 0.5f, 0.99f);
+        }
+
+        [Fact]
+        public void SpellingAWordChecksItAsTheTilesAreTapped()
+        {
+            Enter(64);
+            StartRound();
+            Deal("CATXSBQZ");
+            Run("click Tile{0}");
+            Run("click Tile{0}");
+            Assert.Empty(Bc.m_selectedTiles);
+
+            Spell("CA");
+            Run("click EnemyArea");
+            Assert.Equal("MUST USE AT LEAST 3 LETTERS", Bc.ValidWordInfo.text);
+            Run("wait 1");
+            Spell("X");
+            Run("click EnemyArea");
+            Assert.Equal("WORD NOT IN DICTIONARY", Bc.ValidWordInfo.text);
+            Run("wait 1");
+
+            Run("click Tile{3}");
+            Spell("T");
+            Assert.Equal("tile_blue", Tiles[0].tileSprites[0].spriteName);
+            string screen = Run("show");
+            Assert.Contains("label  UI Root/EnemySpawner/Yellow Post-it/Weakness: N", screen);
+            Assert.True(Commands.FindObject("Milton/Enemy_Addons(Clone)/Selection").activeInHierarchy);
+            Run("click Yellow Post-it/Enemy_Addons(Clone)/StopTouch");
+            Assert.Equal("WORD STARTS WITH WRONG LETTER", Bc.ValidWordInfo.text);
+        }
+
+        [Fact]
+        public void AWordHitsWithItsLetterScoresAndTheBoardsMultipliers()
+        {
+            Enter(20);
+            StartRound();
+            Deal("PLANETSX");
+            Spell("PLANETS");
+            Run("click AllSelection");
+            Run("wait 6");
+
+            // P3 L1 A1 N1x2 E1 T1 S1, the whole word doubled, on every enemy through the ALL slot.
+            Assert.Equal(20, SaveGameData.m_nTotalPoints);
+            Assert.Equal("PLANETS", SaveGameData.m_szBestWord);
+            Assert.All(Enemies, e => Assert.Equal(0, e.Health));
+        }
+
+        [Fact]
+        public void PowerUpTilesDoubleHealPoisonDrainAndFreeze()
+        {
+            Enter(64);
+            StartRound();
+            Deal("TEASEXQZ");
+            PowerUp powers = Find<PowerUp>();
+            powers.SetupPoisonPowerup(Tiles[0]);
+            powers.SetupHealthPowerup(Tiles[1]);
+            powers.SetupDrainPowerup(Tiles[2]);
+            powers.SetupDamagePowerup(Tiles[3]);
+            powers.SetupFreezePowerup(Tiles[4]);
+            Hero.Health = 10;
+            Spell("TEASE");
+            Run("call BattleController.TargetEnemy1");
+            Run("wait 5");
+
+            // Poison -5 and heal +6 on the player; drain 1x2 (DL) heals the player and hits; S doubled hits 2;
+            // the frozen enemy's countdown skips a turn.
+            Assert.Equal(13, Hero.Health);
+            Assert.Equal(12, Enemies[0].Health);
+            Assert.Equal(new[] { 2, 1 }, new[] { 0, 2 }.Select(i => ((EnemySpawned)Enemies[i]).AttackCountDown));
+            Assert.Contains("label  UI Root/EnemySpawner/Milton/Enemy_Addons(Clone)/HealthBar/Health: 12", Run("show"));
         }
     }
 }
