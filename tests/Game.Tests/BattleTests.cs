@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using Random = UnityEngine.Random;
 using ExamplePlayer;
 using Xunit;
 
@@ -203,6 +204,74 @@ namespace Game.Tests
             Assert.Equal(12, Enemies[0].Health);
             Assert.Equal(new[] { 2, 1 }, new[] { 0, 2 }.Select(i => ((EnemySpawned)Enemies[i]).AttackCountDown));
             Assert.Contains("label  UI Root/EnemySpawner/Milton/Enemy_Addons(Clone)/HealthBar/Health: 12", Run("show"));
+        }
+
+        [Fact]
+        public void TheWickBurnsDownAndTheTurnPassesWhenTimeIsUp()
+        {
+            Enter(9);
+            StartRound();
+            Run("wait " + (Bc.fMaxTurnTime / 2));
+            Assert.InRange(Find<SplinePathMeshBuilder>().ToTF, 0.4f, 0.6f);
+            Run("wait " + (Bc.fMaxTurnTime / 2));
+            Assert.Equal("TIME'S UP!", Bc.TurnLabel.text);
+            Run("wait 4.2");
+            Assert.Equal("Their Turn!", Bc.TurnLabel.text);
+        }
+
+        [Fact]
+        public void OnTheirTurnTheCountdownsTickAndAnEnemyAtZeroSpellsAWordAtThePlayer()
+        {
+            Enter(9);
+            StartRound();
+            Deal("CATSXQZE");
+            Spell("CATS");
+            Run("call BattleController.TargetEnemy3");
+            Run("wait 3");
+            Assert.Equal("Their Turn!", Bc.TurnLabel.text);
+            Run("wait 1");
+            Assert.Equal(new[] { 0, 1, 2 }, Enemies.Select(e => ((EnemySpawned)e).AttackCountDown));
+            Run("wait 12");
+
+            string word = Bc.GetLastPlayedWord();
+            Assert.True(TileSpawner.m_AIDictionary.bCheckWord(word) && word != "CATS");
+            Assert.True(Hero.Health < Hero.MaxHealth);
+            Assert.Equal("[000000]ROUND 2", Bc.TurnLabel.text);
+        }
+
+        // Each ability's spell, cast by an enemy whose countdown is at zero.
+        [Fact]
+        public void EnemiesCastTheirSpells()
+        {
+            Func<char, int> marked = c => Tiles.Count(t => t.tileAnimator.GetBool(c == 'C' ? "ConfuseActive" : "InkActive"));
+            Func<int> lost = () => (int)(Hero.MaxHealth - Hero.Health);
+            Func<int> points = () => Bc.GetLastPlayedWord().Sum(c => TileSpawner.getCmp().nGetLetterScore(c));
+            float time = 0;
+            Cast(() => Enemies[0].Info.customData["summonChance"] = "100", () => Assert.Equal("Sweetie", Enemies[1].name), "baker");
+            Cast(null, () => Assert.Equal(new[] { "Jiggler", "Jiggler" }, Enemies.Select(e => e.name)), "jiggler");
+            Cast(() => Enemies[1].Health = 1, () => Assert.Equal(3.4, Enemies[1].Health, 3), "healer", "tentacle");
+            Cast(() => Enemies[0].Health = Enemies[1].Health = 1, () => Assert.Equal(10.6 + 3.4, Enemies.Sum(e => e.Health), 3), "superfairy", "tentacle");
+            Cast(() => time = Bc.fMaxTurnTime, () => Assert.Equal(time / 2, Bc.fMaxTurnTime), "clock");
+            Cast(null, () => Assert.False(Hero.IsAlive), "grimreaper");
+            Cast(() => Random.seed = 0, () => Assert.Matches("^[A-Y]$", Find<LetterImmunityLabel>().text), "rolodex");
+            Cast(null, () => Assert.Equal(1, marked('C')), "ghost");
+            Cast(null, () => Assert.Equal(3, marked('C')), "ghost_queen");
+            Cast(null, () => Assert.Equal(1, marked('I')), "octopus");
+            Cast(null, () => Assert.Equal(2, marked('I')), "superoctopus");
+            Cast(() => Enemies[0].Health = 1, () => Assert.Equal(Math.Min(12, 1 + lost()), Enemies[0].Health), "bat");
+            Cast(null, () => Assert.Equal(2 * points(), lost()), "ghost_red");
+        }
+
+        void Cast(System.Action setUp, System.Action check, params string[] enemies)
+        {
+            Enter(18, enemies);
+            StartRound();
+            if (setUp != null) setUp();
+            CharacterBase caster = Enemies[0];
+            ((EnemySpawned)caster).AttackCountDown = 0;
+            Bc.StartTurnForCharacter(caster);
+            for (int i = 0; i < 150 && !caster.IsTurnComplete(); i++) Run("wait 0.1");
+            check();
         }
     }
 }
