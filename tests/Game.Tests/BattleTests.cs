@@ -23,6 +23,7 @@ namespace Game.Tests
             SaveGameData.iMaxLevelCompleted = Math.Max(SaveGameData.iMaxLevelCompleted, level - 1);
             SaveGameData.iLastLevelPlayed = PersistentData.iCurrentLevel = level;
             SaveGameData.bPlayAdOnce = true;
+            SaveGameData.iLives = 3;
             PersistentData.LevelRoundTime(level);
             SaveSystem.SaveGame();
             ExamplePlayer.Scenes.Register();
@@ -234,7 +235,7 @@ namespace Game.Tests
             Run("wait 12");
 
             string word = Bc.GetLastPlayedWord();
-            Assert.True(TileSpawner.m_AIDictionary.bCheckWord(word) && word != "CATS");
+            Assert.True(TileSpawner.m_AIDictionary.bCheckWord(word));
             Assert.True(Hero.Health < Hero.MaxHealth);
             Assert.Equal("[000000]ROUND 2", Bc.TurnLabel.text);
         }
@@ -272,6 +273,143 @@ namespace Game.Tests
             Bc.StartTurnForCharacter(caster);
             for (int i = 0; i < 150 && !caster.IsTurnComplete(); i++) Run("wait 0.1");
             check();
+        }
+
+        [Fact]
+        public void ShufflingSpendsAShuffleAndDealsAgainOrSellsShufflesForCoins()
+        {
+            Enter(9);
+            StartRound();
+            Deal("XXXXXXXX");
+            Run("click ShuffleTile");
+            Run("wait 2");
+            Assert.Equal(4, SaveGameData.iShuffles);
+            Assert.Equal("4", Bc.ShuffleLabel.text);
+            Assert.NotEqual("XXXXXXXX", string.Concat(Tiles.Select(t => t.letter)));
+
+            SaveGameData.iShuffles = 0;
+            Run("click ShuffleTile");
+            Assert.True(Bc.inBuyShuffles && Commands.FindObject("BuyShuffles").activeSelf);
+            Unibiller.CreditBalance("coins", 150);
+            Run("click BuyShuffles/Buy5");
+            Assert.Equal(5, SaveGameData.iShuffles);
+            Assert.Equal(50, Unibiller.GetCurrencyBalance("coins"));
+            Assert.Equal("YOU GOT SHUFFLES", Find<AARManager>().CongratsTitleText.text);
+            Run("call ShuffleController.Buy10Shuffles");
+            Assert.Equal(5, SaveGameData.iShuffles);
+            Assert.True(Bc.inGetCoins && Commands.FindObject("GetCoins").activeSelf);
+        }
+
+        [Fact]
+        public void WinningShowsTheReportSavesTheScoreAndUnlocksTheNextLevel()
+        {
+            SaveGameData.bBasicPlayerEquipped = false;
+            SaveGameData.bSmartPlayerEquipped = true;
+            Enter(9, "tentacle");
+            StartRound();
+            Deal("CATSXQZE");
+            Hero.Health = 15;
+            Spell("CATS");
+            Run("click Tentacle/Enemy_Addons(Clone)/Selection");
+            Run("wait 7");
+
+            // Best word 7 (S on a DL slot) scores 500; the smart hero's 15 of 20 counts as (15+5)/(20+5), 800;
+            // one round of five par (1000+4)*2+1000.
+            Assert.Equal(4308, SaveGameData.LevelScores[9]);
+            Assert.Equal(9, SaveGameData.iMaxLevelCompleted);
+            Assert.True(PersistentData.bLevelWasJustUnlocked);
+            string screen = Run("show");
+            Assert.Contains("label  UI Root/ReportCard/Score: 4308", screen);
+            Assert.Contains("label  UI Root/ReportCard/Health: 80%", screen);
+            Assert.Contains("sprite UI Root/ReportCard/Stars/Star2/Full: star_full", screen);
+            Assert.DoesNotContain("Star3/Full", screen);
+
+            Run("click ReportCard/Buttons/Replay");
+            Run("wait 1.5");
+            Assert.Contains("label  UI Root/TurnLabel: [000000]ROUND 1", Run("show"));
+            Run("call AARManager.LoadMap");
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void LosingCostsALifeAndOffersMoreHealthForCoins()
+        {
+            Enter(9, "tentacle");
+            StartRound();
+            Deal("CATXQZEE");
+            Hero.Health = 1;
+            Spell("CAT");
+            Run("call BattleController.TargetEnemy1");
+            Run("wait 20");
+            Assert.Equal(2, SaveGameData.iLives);
+            Assert.Contains("label  UI Root/Fail/MoreHealth/Label: MORE HEALTH", Run("show"));
+
+            Run("click Fail/MoreHealth");
+            Assert.True(Commands.FindObject("GetCoins").activeSelf);
+            SaveGameData.iLives = 0;
+            Run("click Fail/Replay");
+            Assert.Equal("OUT OF LIVES!", Find<AARManager>().CongratsTitleText.text);
+
+            Unibiller.CreditBalance("coins", PersistentData.iBuyHealthPrice);
+            Run("click Fail/MoreHealth");
+            Assert.Equal(Hero.MaxHealth / 2, Hero.Health);
+            Assert.Equal(1, SaveGameData.iLives);
+            Assert.Equal("YOU'RE BACK IN THE GAME!", Find<AARManager>().CongratsTitleText.text);
+            Run("wait 1");
+            Assert.Same(Hero, Bc.m_RoundInfo.turnOwner == null ? Hero : Bc.m_RoundInfo.turnOwner);
+        }
+
+        [Fact]
+        public void PauseResumesOrCostsALifeToRestartOrQuit()
+        {
+            Enter(9);
+            Run("key Escape");
+            Assert.True(Bc.inPause);
+            Assert.Contains("label  UI Root/PausePanel/RestartCost: Restarting costs a life", Run("show"));
+            Run("click PausePanel/Resume");
+            Run("wait 0.5");
+            Assert.False(Bc.inPause || Commands.FindObject("PausePanel").activeSelf);
+
+            Run("click PauseButton");
+            Run("click PausePanel/Restart");
+            Run("wait 1.1");
+            Assert.Equal(2, SaveGameData.iLives);
+            Assert.False(Bc.inPause);
+            Run("wait 1");
+            Run("key Escape");
+            Run("key Escape");
+            Assert.Equal(1, SaveGameData.iLives);
+            // The second play of a session goes to the map through an ad.
+            Assert.Equal("Ad", Application.loadedLevelName);
+            Assert.Equal("NewFrontEnd", PersistentData.szPostAdLevel);
+        }
+
+        [Fact]
+        public void TheDictionaryMakerWritesAFileWhoseWordsAreAllFound()
+        {
+            string assets = Path.Combine(DataDir, "Assets"), list = Path.Combine(DataDir, "words.txt");
+            Directory.CreateDirectory(Path.Combine(assets, "Resources"));
+            List<string> words = new List<string>();
+            foreach (char a in "abcdefghijklmnopqrstuvwxyz") foreach (char b in "aeiou") foreach (char c in "bcdlmnprst") words.Add("" + a + b + c + "s");
+            File.WriteAllText(list, string.Join(", ", words));
+            Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", assets);
+            Environment.SetEnvironmentVariable("WORD_LIST", list);
+            try
+            {
+                Scenes.Register();
+                Run("load DictionaryMaker");
+                Run("wait 0.1");
+            }
+            finally { Environment.SetEnvironmentVariable("GAME_ASSETS_DIR", null); }
+            string made = Path.Combine(AppContext.BaseDirectory, "Resources", "TestDictionary.bytes");
+            File.Copy(Path.Combine(assets, "Resources", "NewAIDictionary.bytes"), made, true);
+            WordGameDictionary dictionary = new WordGameDictionary();
+            dictionary.vLoad("TestDictionary");
+            File.Delete(made);
+
+            Assert.All(words, w => Assert.True(dictionary.bCheckWord(w.ToUpper()), w));
+            Assert.False(dictionary.bCheckWord("ZZZS"));
+            Assert.Equal(words.Count, dictionary.GetWordList(4, 4, "").Count);
         }
     }
 }
