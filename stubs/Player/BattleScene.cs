@@ -43,7 +43,9 @@ namespace ExamplePlayer
             ui.AddComponent<UICamera>();
 
             BattleController bc = Add<BattleController>("BattleController", ui);
-            bc.gameObject.AddComponent<PowerUp>();
+            PowerUp powerUp = bc.gameObject.AddComponent<PowerUp>();
+            foreach (string icon in PowerUpIcons)
+                typeof(PowerUp).GetField("icon" + icon + "Prefab").SetValue(powerUp, Engine.GetPrefab("Prefabs/Icons/" + icon));
             Board board = Add<Board>("Board", ui);
             bc.LetterBox = new UISprite[8];
             for (int i = 0; i < 8; i++)
@@ -181,8 +183,12 @@ namespace ExamplePlayer
             empty.clear = () => { shuffle.frontEndUI = null; lives.frontEndUI = null; coins.frontend = null; };
         }
 
+        static readonly string[] PowerUpIcons = { "Poison", "Health", "Damage", "Freeze", "Drain" };
+
         static void RegisterBattlePrefabs()
         {
+            foreach (string icon in PowerUpIcons)
+                Engine.RegisterPrefab("Prefabs/Icons/" + icon, Sprite("Icon" + icon, null, "powerup_icon_" + icon.ToLower()).gameObject);
             GameObject tile = Obj("Tile");
             Tile t = tile.AddComponent<Tile>();
             tile.AddComponent<BoxCollider>();
@@ -208,8 +214,10 @@ namespace ExamplePlayer
             health.label_health = Label("Health", health.gameObject);
             Label("Action", health.gameObject);
             Add<Animator>("FreezeElement", Obj("ActionBG", health.gameObject));
-            Button("Selection", addons, null, null, null, false);
-            Obj("StopTouch", addons, false).AddComponent<UIEventTrigger>();
+            Button("Selection", addons, null, null, null, false).AddComponent<UISprite>().spriteName = "enemy_select";
+            GameObject stopTouch = Obj("StopTouch", addons, false);
+            stopTouch.AddComponent<UIEventTrigger>();
+            stopTouch.AddComponent<UISprite>().spriteName = "enemy_immune";
             Engine.RegisterPrefab("Prefabs/Enemy_Addons", addons);
 
             EnemyLibrary.Initialize();
