@@ -75,7 +75,17 @@ namespace ExamplePlayer
             NGUIBubbleTextSpawner bubbles = Add<NGUIBubbleTextSpawner>("BubbleTextSpawner", ui);
             bubbles.fontPrefab = bubbles.letterPrefab = Engine.GetPrefab("Prefabs/BubbleText");
             bubbles.slashPrefab = bubbles.powPrefab = Engine.GetPrefab("Prefabs/Slash");
-            Add<TutorialController>("TutorialController", ui).InitialTutorialPrefab = Engine.GetPrefab("Prefabs/Tutorial");
+            TutorialController tutorial = Add<TutorialController>("TutorialController", ui);
+            tutorial.InitialTutorialPrefab = Engine.GetPrefab("Prefabs/Tutorial");
+            // Level 1's intro: each step shows its NEXT button, which calls TutButtonOnClick, ...2, ...3, ...4.
+            string[] steps = { "BadGuy_1", "playerTut", "healthTut", "battleTut" };
+            for (int i = 0; i < steps.Length; i++)
+            {
+                GameObject step = Obj(steps[i], tutorial.gameObject, false);
+                typeof(TutorialController).GetField(steps[i]).SetValue(tutorial, step);
+                GameObject next = Button("Next", step, bc, "TutButtonOnClick" + (i > 0 ? (i + 1).ToString() : ""), "NEXT", false);
+                typeof(TutorialController).GetField("tut" + (i + 1) + "Button").SetValue(tutorial, next);
+            }
             WordWick wick = Add<WordWick>("WordWick", ui);
             GameObject unlit = Obj("Unlit", wick.gameObject);
             unlit.AddComponent<SplinePathMeshBuilder>();

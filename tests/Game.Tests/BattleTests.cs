@@ -80,14 +80,11 @@ namespace Game.Tests
         {
             StartGame();
             Run("call TitleScreen.StartButton");
-            Run("wait 5");
-            Run("call BattleController.TutButtonOnClick");
-            Run("wait 3");
-            Run("call BattleController.TutButtonOnClick2");
-            Run("wait 5");
-            Run("call BattleController.TutButtonOnClick3");
-            Run("wait 2");
-            Run("call BattleController.TutButtonOnClick4");
+            foreach (string step in new[] { "BadGuy_1", "playerTut", "healthTut", "battleTut" })
+            {
+                Run("wait 5");
+                Run("click " + step + "/Next");
+            }
             Run("wait 1");
             StartRound();
             Assert.Contains("I bet you can't even [ff0000]THINK[000000] up a word!", Run("show"));
