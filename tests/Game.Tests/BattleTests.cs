@@ -28,6 +28,7 @@ namespace Game.Tests
             SaveSystem.SaveGame();
             ExamplePlayer.Scenes.Register();
             LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, level, 1);
+            Random.seed = level;
             if (enemies.Length > 0) EnemySpawner.ClearSpawnInfo();
             foreach (string enemy in enemies) EnemySpawner.AddSpawnInfo(new WaveEnemyInfo(enemy));
             Run("load Level_Dynamic");
