@@ -26,7 +26,7 @@ namespace Game.Tests
             SaveGameData.iLives = 3;
             PersistentData.LevelRoundTime(level);
             SaveSystem.SaveGame();
-            ExamplePlayer.Scenes.Register();
+            Scenes.Register();
             LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, level, 1);
             Random.seed = level;
             if (enemies.Length > 0) EnemySpawner.ClearSpawnInfo();
