@@ -7,13 +7,6 @@ using UnityEngine;
 
 namespace ExamplePlayer
 {
-    // Clears, before any Awake, the inspector slots the scene leaves empty (the engine fills every empty slot).
-    public class EmptySlots : MonoBehaviour
-    {
-        public System.Action clear;
-        void Awake() { clear(); }
-    }
-
     public static partial class Scenes
     {
         static GameObject Button(string name, GameObject parent, Component target, string function, string text = null, bool active = true)
@@ -38,7 +31,6 @@ namespace ExamplePlayer
         static void BuildBattle()
         {
             if (Engine.GetPrefab("Prefabs/Tile") == null) RegisterBattlePrefabs();
-            EmptySlots empty = Add<EmptySlots>("EmptySlots");
             GameObject ui = Obj("UI Root");
             ui.AddComponent<UICamera>();
 
@@ -118,7 +110,9 @@ namespace ExamplePlayer
             bc.ShuffleLabel = Label("Shuffles", ui);
             bc.PauseButton = Button("PauseButton", ui, bc, "OnClickTogglePause", "PAUSE");
 
+            Add<FacebookRemote>("FacebookRemote", ui);
             AARManager aar = Add<AARManager>("AARManager", ui);
+            aar.gameObject.AddComponent<TextDatabase>();
             aar.Pausebutton = bc.PauseButton;
             aar.m_NormalAnimator = aar.m_SmartAnimator = aar.m_StrongAnimator = heroAnimator;
             aar.pan_ReportCard = Panel("ReportCard", ui);
@@ -190,7 +184,6 @@ namespace ExamplePlayer
             Button("Buy10", shuffle.BuyShufflesGameobject, shuffle, "Buy10Shuffles", "10 SHUFFLES");
             Button("Exit", shuffle.BuyShufflesGameobject, shuffle, "ExitShuffleButtonPush", "X");
             // No front end in this scene: the shared pop-ups take their battle branch.
-            empty.clear = () => { shuffle.frontEndUI = null; lives.frontEndUI = null; coins.frontend = null; };
         }
 
         static readonly string[] PowerUpIcons = { "Poison", "Health", "Damage", "Freeze", "Drain" };

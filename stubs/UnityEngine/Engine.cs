@@ -452,6 +452,8 @@ namespace UnityEngine
         }
 
         // ---------- the inspector's slots: every public or [SerializeField] reference field left null ----------
+        // A slot for one of the game's scripts gets the scene's object of that type, or stays empty (a slot cannot
+        // point into another scene); any other slot gets a new blank placeholder object.
         static void FillSlots(GameObject root, GameObject prefabRoot)
         {
             foreach (Component c in root.GetComponentsInChildren<Component>())
@@ -475,15 +477,13 @@ namespace UnityEngine
 
         static Object Placeholder(Type type, string name, GameObject prefabRoot)
         {
-            bool own = type.Assembly != typeof(Engine).Assembly;
-            if (own && prefabRoot == null) { Object existing = FindInScene(type); if (existing != null) return existing; }
+            if (type.Assembly != typeof(Engine).Assembly) return prefabRoot == null ? FindInScene(type) : null;
             bool loading = s_Loading;
             s_Loading = true;
             try
             {
                 GameObject go = new GameObject("~" + name);
                 if (prefabRoot != null) { go.transform.m_Parent = prefabRoot.transform; prefabRoot.transform.m_Children.Add(go.transform); MarkAsset(go); }
-                if (own) go.m_ActiveSelf = false;
                 if (type == typeof(GameObject)) return go;
                 if (type == typeof(Transform)) return go.transform;
                 Type concrete = type.IsAbstract ? null : type;
