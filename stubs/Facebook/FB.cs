@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network.
+// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network; answers arrive at the next frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -54,7 +54,13 @@ public static class FB
         if (onInitComplete != null) onInitComplete();
     }
 
+    // The sign-in dialog answers at the next frame.
     public static void Login(string scope = "", FacebookDelegate callback = null)
+    {
+        Engine.Later(() => LoginNow(callback));
+    }
+
+    static void LoginNow(FacebookDelegate callback)
     {
         string path = Path.Combine(AppContext.BaseDirectory, "stubs", "Facebook", "profile.json");
         if (!File.Exists(path)) path = Path.Combine(AppContext.BaseDirectory, "Facebook", "profile.json");
@@ -221,9 +227,10 @@ public static class FB
         Answer(callback, new FBResult(Json.Serialize(reply)));
     }
 
+    // Answers arrive at the next frame, as from the network.
     static void Answer(FacebookDelegate callback, FBResult result)
     {
-        if (callback != null) callback(result);
+        if (callback != null) Engine.Later(() => callback(result));
     }
 
     static Dictionary<string, object> Wrap(List<object> data)

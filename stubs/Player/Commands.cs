@@ -26,8 +26,8 @@ namespace ExamplePlayer
                 case "load": Engine.RequestLoad(int.TryParse(arg, out int index) ? Scenes.Names[index] : arg); break;
                 case "key": Engine.KeysDown.Add((KeyCode)Enum.Parse(typeof(KeyCode), arg)); break;
                 case "gui": Engine.GuiPress = arg; break;
-                case "click": output = Click(arg); break;
-                case "call": output = Call(arg); break;
+                case "click": Engine.RunOnMainThread(() => output = Click(arg)); break;
+                case "call": Engine.RunOnMainThread(() => output = Call(arg)); break;
                 default: return "unknown command: " + verb;
             }
             Engine.Step();

@@ -46,7 +46,7 @@ namespace UnityEngine
             s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_SceneBuilders.Clear(); s_SceneNames.Clear(); s_Prefabs.Clear();
             s_PendingLevel = null; LoadedLevelName = ""; LoadedLevel = -1; FrameCount = 0; TimeScaled = TimeUnscaled = LevelLoadTime = 0;
             QuitRequested = false; KeysDown.Clear(); GuiPress = null; GuiLabels.Clear(); GuiButtons.Clear(); Errors.Clear();
-            Time.timeScale = 1f; PlayerPrefs.Unload();
+            Time.timeScale = 1f; PlayerPrefs.Unload(); s_Scheduler.Clear();
         }
 
         public static void RequestLoad(string name)
@@ -80,12 +80,16 @@ namespace UnityEngine
         }
 
         // ---------- the frame loop ----------
-        public static void Step()
+        public static void Step() { RunOnMainThread(Frame); }
+        // Runs an action on the main thread as a frame does: the task continuations it starts run at the next frame.
+        public static void RunOnMainThread(Action action)
         {
-            Task frame = new Task(Frame);
-            frame.RunSynchronously(s_Scheduler);
-            if (frame.IsFaulted) throw frame.Exception.InnerException;
+            Task task = new Task(action);
+            task.RunSynchronously(s_Scheduler);
+            if (task.IsFaulted) throw task.Exception.InnerException;
         }
+        // Runs an action at the start of the next frame, as a service's answer arrives (its exceptions are logged).
+        internal static void Later(Action action) { new Task(() => { try { action(); } catch (Exception e) { LogException(e); } }).Start(s_Scheduler); }
         public static void Wait(float seconds) { int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-4); for (int i = 0; i < frames && !QuitRequested; i++) Step(); }
 
         static void Frame()
@@ -504,6 +508,7 @@ namespace UnityEngine
             protected override void QueueTask(Task task) { lock (m_Queue) m_Queue.Add(task); }
             protected override bool TryExecuteTaskInline(Task task, bool previouslyQueued) { return TryExecuteTask(task); }
             protected override IEnumerable<Task> GetScheduledTasks() { lock (m_Queue) return m_Queue.ToArray(); }
+            public void Clear() { lock (m_Queue) m_Queue.Clear(); }
             public void RunPending()
             {
                 Task[] tasks;
