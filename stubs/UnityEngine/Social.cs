@@ -24,14 +24,18 @@ namespace UnityEngine.SocialPlatforms
     }
 }
 
-namespace UnityEngine
+namespace UnityEngine.SocialPlatforms
 {
-    // What Social.ReportProgress recorded: the highest progress per achievement id.
+    // What Social.ReportProgress recorded: the highest progress per achievement id (reset with the game's statics).
     public static class SocialRecord
     {
-        internal static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
+        internal static Dictionary<string, double> progress = new Dictionary<string, double>();
         public static IReadOnlyDictionary<string, double> Progress { get { return progress; } }
     }
+}
+
+namespace UnityEngine
+{
 
     public static class Social
     {

@@ -21,6 +21,19 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Engine.Reset();
+            ResetStatics();
+        }
+
+        // A new start of the program on the same data folder.
+        protected void Restart()
+        {
+            Engine.Reset();
+            ResetStatics();
+            StartGame();
+        }
+
+        static void ResetStatics()
+        {
             // Every static of the game and the service stand-ins back to its first value, as at a new start.
             foreach (Assembly a in new[] { typeof(SaveSystem).Assembly, typeof(FB).Assembly })
                 foreach (Type t in a.GetTypes())

@@ -1,0 +1,158 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Facebook.MiniJSON;
+using Parse;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class ServicesTests : TestGame
+    {
+        const string Me = "100000000000001"; // stubs/Facebook/profile.json, with three friends
+
+        static decimal Coins() { return Unibiller.GetCurrencyBalance("coins"); }
+
+        List<Dictionary<string, object>> Requests()
+        {
+            string file = Path.Combine(DataDir, "fb_requests.json");
+            if (!File.Exists(file)) return new List<Dictionary<string, object>>();
+            return ((List<object>)Json.Deserialize(File.ReadAllText(file))).Cast<Dictionary<string, object>>().ToList();
+        }
+
+        [Fact]
+        public void TitleLoginSignsInAndPaysTheBonusOnce()
+        {
+            StartGame();
+            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("wait 0.2");
+
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal(Me, SaveGameData.m_szFacebookID);
+            Assert.NotNull(WordGameSocial.myProfile.pic);
+            Assert.Equal(50, Coins());
+            Assert.DoesNotContain("Log in with Facebook", Run("show"));
+
+            Run("call FacebookRemote.LogOutFromSettings");
+            Assert.False(FB.IsLoggedIn);
+            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("wait 0.2");
+            Assert.True(FB.IsLoggedIn);
+            Assert.Equal(50, Coins());
+        }
+
+        [Fact]
+        public void StartsKeepAnAnonymousParseUserCountingSessionsAndLostLives()
+        {
+            StartGame();
+            Run("wait 0.2");
+            ParseUser user = ParseUser.CurrentUser;
+            Assert.True(((IDictionary<string, object>)user["authData"]).ContainsKey("anonymous"));
+            Assert.Equal(1, user.Get<int>("sessionCount"));
+            Assert.Equal(0, user.Get<int>("maxLevelPlayed"));
+
+            Restart();
+            Run("wait 0.2");
+            Assert.Equal(user.ObjectId, ParseUser.CurrentUser.ObjectId);
+            Assert.Equal(2, ParseUser.CurrentUser.Get<int>("sessionCount"));
+
+            SaveGameData.iLastLevelPlayed = 4;
+            LivesController.LoseALife();
+            ParseObject e = ParseObject.GetQuery("_Event").WhereEqualTo("name", "LostALife").FirstAsync().Result;
+            Assert.Equal("4", ((IDictionary<string, object>)e["dimensions"])["level"]);
+        }
+
+        [Fact]
+        public void FacebookLoginMergesLocalAndOnlineProgress()
+        {
+            // This Facebook account's online progress: behind in levels, ahead in worlds and on level 3.
+            ParseUser online = ParseFacebookUtils.LogInAsync(Me, "token", DateTime.Now.AddDays(1)).Result;
+            int[] scores = Enumerable.Repeat(-1, 256).ToArray();
+            scores[3] = 500;
+            scores[4] = 100;
+            online["facebookId"] = Me;
+            online["maxLevelPlayed"] = 12;
+            online["maxWorldUnlocked"] = 3;
+            online["levelScores"] = scores;
+            online.SaveAsync().Wait();
+            ParseUser.LogOut();
+            PersistentData.Reset();
+            SaveGameData.iMaxLevelCompleted = 15;
+            SaveGameData.LevelScores[3] = 300;
+            SaveGameData.LevelScores[4] = 900;
+            SaveSystem.SaveGame();
+
+            StartGame();
+            Run("wait 0.2");
+            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("wait 0.3");
+
+            PersistentData.Reset();
+            SaveSystem.LoadGame();
+            Assert.Equal(15, SaveGameData.iMaxLevelCompleted);
+            Assert.Equal(3, SaveGameData.m_nMaxWorldUnlocked);
+            Assert.Equal(500, SaveGameData.LevelScores[3]);
+            Assert.Equal(900, SaveGameData.LevelScores[4]);
+            online.FetchAsync().Wait();
+            Assert.Equal(online.ObjectId, ParseUser.CurrentUser.ObjectId);
+            Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
+            Assert.Equal(new[] { 500, 900 }, online.Get<int[]>("levelScores").Skip(3).Take(2));
+        }
+
+        [Fact]
+        public void AskingFriendsForLivesOrKeysSendsThemAnAppRequest()
+        {
+            StartGame();
+            Run("call FacebookRemote.AskFriendsForLives"); // logs in first
+            Run("wait 0.2");
+            Run("call FacebookRemote.AskFriendsForKeys");
+            Run("wait 0.1");
+
+            List<Dictionary<string, object>> sent = Requests();
+            Assert.Equal(6, sent.Count);
+            Assert.Equal(new[] { "KeyRequest", "LifeRequest" }, sent.Select(r => (string)r["data"]).Distinct().OrderBy(d => d));
+            Assert.All(sent, r => Assert.Equal(Me, ((Dictionary<string, object>)r["from"])["id"]));
+        }
+
+        [Fact]
+        public void AdOfferPaysItsCoinsWhenTheAdFinishesAndCancelGoesOn()
+        {
+            StartGame();
+            Run("load Ad");
+            Run("wait 1.5");
+            string screen = Run("show");
+            int offer = screen.Contains("+15 coins") ? 15 : screen.Contains("+10 coins") ? 10 : 5;
+            Assert.Contains((offer == 15 ? "FIFTEEN" : offer == 10 ? "TEN" : "FIVE") + " coins by watching", screen);
+
+            Run("click Yes");
+            Run("wait 1");
+            Assert.Equal(offer, Coins());
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+            Assert.True(SaveGameData.bPlayAdOnce);
+
+            Run("load Ad");
+            Run("wait 1.5");
+            Run("click No");
+            Run("wait 0.1");
+            Assert.Equal(offer, Coins());
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void AdsTestPanelShowsAnAd()
+        {
+            StartGame();
+            Run("load Ad");
+            Run("wait 0.1");
+            Assert.Contains("gui button: [Show Ad]", Run("show"));
+            TextWriter stderr = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try { Run("gui Show Ad"); }
+            finally { Console.SetError(stderr); }
+            Assert.Contains("[Log] Finished", log.ToString());
+        }
+    }
+}
