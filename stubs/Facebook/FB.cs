@@ -36,7 +36,7 @@ public class FBResult
 }
 
 // Sign-in answers from the local profile; app requests live in
-// Application.persistentDataPath/fb_requests.json, a JSON array of
+// Application.persistentDataPath/fb_requests.json (at first the profile's "requests"), a JSON array of
 // {"id","to","from":{"id","name"},"data","message",...}; a request without "to" is for the profile.
 public static class FB
 {
@@ -259,7 +259,8 @@ public static class FB
     {
         List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
         string path = RequestsPath();
-        List<object> arr = File.Exists(path) ? Json.Deserialize(File.ReadAllText(path)) as List<object> : null;
+        // Until the file exists, the profile's "requests": what friends sent before the first start.
+        List<object> arr = File.Exists(path) ? Json.Deserialize(File.ReadAllText(path)) as List<object> : profile.GetValueOrDefault("requests") as List<object>;
         if (arr != null)
             foreach (object r in arr)
                 if (r is Dictionary<string, object>) list.Add((Dictionary<string, object>)r);

@@ -1,4 +1,4 @@
-// Stand-in for the Parse server behind the Parse Unity SDK: a local JSON store (parse_store.json under Application.persistentDataPath) and the REST sign-up call, no network.
+// Stand-in for the Parse server behind the Parse Unity SDK: a local JSON store (parse_store.json under Application.persistentDataPath, at first stubs/Parse/store.json) and the REST sign-up call, no network.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -26,9 +26,11 @@ namespace Parse
             return Path.Combine(Application.persistentDataPath, "parse_store.json");
         }
 
+        // Until the store file exists, the server holds stubs/Parse/store.json (other players: the friends).
         internal static JsonObject Load()
         {
             string path = FilePath();
+            if (!File.Exists(path)) path = Path.Combine(AppContext.BaseDirectory, "stubs", "Parse", "store.json");
             if (File.Exists(path))
             {
                 try

@@ -110,10 +110,9 @@ namespace Game.Tests
             Run("call FacebookRemote.AskFriendsForKeys");
             Run("wait 0.1");
 
-            List<Dictionary<string, object>> sent = Requests();
-            Assert.Equal(6, sent.Count);
+            List<Dictionary<string, object>> sent = Requests().Where(r => (string)((Dictionary<string, object>)r["from"])["id"] == Me).ToList();
+            Assert.Equal(6, sent.Count); // to each of three friends
             Assert.Equal(new[] { "KeyRequest", "LifeRequest" }, sent.Select(r => (string)r["data"]).Distinct().OrderBy(d => d));
-            Assert.All(sent, r => Assert.Equal(Me, ((Dictionary<string, object>)r["from"])["id"]));
         }
 
         [Fact]
