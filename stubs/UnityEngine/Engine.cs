@@ -46,7 +46,7 @@ namespace UnityEngine
             s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_SceneBuilders.Clear(); s_SceneNames.Clear(); s_Prefabs.Clear();
             s_PendingLevel = null; LoadedLevelName = ""; LoadedLevel = -1; FrameCount = 0; TimeScaled = TimeUnscaled = LevelLoadTime = 0;
             QuitRequested = false; KeysDown.Clear(); GuiPress = null; GuiLabels.Clear(); GuiButtons.Clear(); Errors.Clear();
-            Time.timeScale = 1f; PlayerPrefs.Unload(); s_Scheduler.Clear();
+            Time.timeScale = 1f; PlayerPrefs.Unload(); s_Scheduler.Clear(); SocialRecord.progress.Clear();
         }
 
         public static void RequestLoad(string name)

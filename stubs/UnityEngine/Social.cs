@@ -24,18 +24,14 @@ namespace UnityEngine.SocialPlatforms
     }
 }
 
-namespace UnityEngine.SocialPlatforms
-{
-    // What Social.ReportProgress recorded: the highest progress per achievement id (reset with the game's statics).
-    public static class SocialRecord
-    {
-        internal static Dictionary<string, double> progress = new Dictionary<string, double>();
-        public static IReadOnlyDictionary<string, double> Progress { get { return progress; } }
-    }
-}
-
 namespace UnityEngine
 {
+    // What Social.ReportProgress recorded: the highest progress per achievement id (Engine.Reset clears it).
+    public static class SocialRecord
+    {
+        internal static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
+        public static IReadOnlyDictionary<string, double> Progress { get { return progress; } }
+    }
 
     public static class Social
     {
