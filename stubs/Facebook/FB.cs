@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network; answers arrive at the next frame.
+// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network; answers arrive at the next frame; the session is kept in the data folder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -48,9 +48,11 @@ public static class FB
     public static string AccessToken { get; private set; } = "";
     public static DateTime AccessTokenExpiresAt { get; private set; }
 
+    // A session of an earlier run (fb_session in the data folder) is restored, as the SDK keeps its token.
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
     {
         IsInitialized = true;
+        if (File.Exists(SessionPath())) SignIn();
         if (onInitComplete != null) onInitComplete();
     }
 
@@ -62,24 +64,34 @@ public static class FB
 
     static void LoginNow(FacebookDelegate callback)
     {
+        if (!SignIn())
+        {
+            Answer(callback, new FBResult(null, "No local Facebook profile in stubs/Facebook/profile.json"));
+            return;
+        }
+        File.WriteAllText(SessionPath(), UserId);
+        Dictionary<string, object> reply = new Dictionary<string, object>();
+        reply["is_logged_in"] = true;
+        reply["user_id"] = UserId;
+        reply["access_token"] = AccessToken;
+        Answer(callback, new FBResult(Json.Serialize(reply)));
+    }
+
+    static bool SignIn()
+    {
         string path = Path.Combine(AppContext.BaseDirectory, "stubs", "Facebook", "profile.json");
         if (!File.Exists(path)) path = Path.Combine(AppContext.BaseDirectory, "Facebook", "profile.json");
         profile = File.Exists(path) ? Json.Deserialize(File.ReadAllText(path)) as Dictionary<string, object> : null;
         if (profile == null || !profile.ContainsKey("id"))
         {
             profile = null;
-            Answer(callback, new FBResult(null, "No local Facebook profile at " + path));
-            return;
+            return false;
         }
         IsLoggedIn = true;
         UserId = Convert.ToString(profile["id"], CultureInfo.InvariantCulture);
         AccessToken = "local-token-" + UserId;
         AccessTokenExpiresAt = DateTime.UtcNow.AddDays(60);
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["is_logged_in"] = true;
-        reply["user_id"] = UserId;
-        reply["access_token"] = AccessToken;
-        Answer(callback, new FBResult(Json.Serialize(reply)));
+        return true;
     }
 
     public static void Logout()
@@ -88,6 +100,12 @@ public static class FB
         UserId = "";
         AccessToken = "";
         AccessTokenExpiresAt = DateTime.MinValue;
+        File.Delete(SessionPath());
+    }
+
+    static string SessionPath()
+    {
+        return Path.Combine(Application.persistentDataPath, "fb_session");
     }
 
     public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)

@@ -40,6 +40,12 @@ namespace Game.Tests
             Run("call FacebookRemote.LoginClickedFromTitleScreen");
             Run("wait 0.2");
             Assert.True(FB.IsLoggedIn);
+
+            Restart(); // the session is kept
+            Run("wait 0.2");
+            Assert.True(FB.IsLoggedIn);
+            Assert.DoesNotContain("Log in with Facebook", Run("show"));
+            Run("call FacebookRemote.LoginClickedFromTitleScreen");
             Assert.Equal(50, Coins());
         }
 
