@@ -1,4 +1,5 @@
-// The example player's set-up of scene 3, Ad (the rewarded-video offer), with the ads test panel (TestAdsController).
+// The example player's set-up of scene 3, Ad (the rewarded-video offer), with the ads test panel (TestAdsController);
+// and the online services' objects the map and the battle hold: Facebook buttons, high scores, mail, coin packs.
 using UnityEngine;
 
 namespace ExamplePlayer
@@ -27,6 +28,92 @@ namespace ExamplePlayer
             ads.NoButtonGameObject = AdButton("No", panel, "NO", ads.gameObject, "CancelAd");
             ads.LoadScreen = Label("LoadScreen", root, "LOADING").transform;
             Add<TestAdsController>("TestAds", root);
+        }
+
+        // The map's: Facebook log-in and log-out (settings, level intro), friends' scores in the intro, the mail screen
+        // and its badge, the achievements button, the coin packs, the loading-scores panel and the input blocker.
+        static void AddServices(FrontEndUI ui, GameObject root, GameObject hud, GameObject settings, LevelIntro intro, GameObject box, Coins coins)
+        {
+            FacebookRemote remote = ui.m_facebookRemote = Object.FindObjectOfType<FacebookRemote>();
+            remote.BlockEverythingCollider = ui.BlockEverythingCollider = Obj("Blocker", root, false);
+            remote.SettingsFacebookLogin = AdButton("FacebookLogin", settings, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromSettings");
+            remote.SettingsFacebookLogOut = AdButton("FacebookLogOut", settings, "LOG OUT OF FACEBOOK", remote.gameObject, "LogOutFromSettings");
+            remote.SettingsFacebookLoginCoinBonus = Label("FacebookBonus", settings, "+50 COINS").gameObject;
+            remote.LevelIntroFacebookLogin = intro.FacebookLogin = AdButton("FacebookLogin", box, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedLevelIntro");
+            remote.LevelIntroFacebookLoginCoinBonus = intro.FacebookLoginCoinBonus = Label("FacebookBonus", box, "+50 COINS").gameObject;
+            remote.m_highScoreList = intro.li = HighScores(box);
+            remote.LevelIntroFacebookProfiles = intro.FacebookProfiles = intro.li.gameObject;
+            remote.LoadingScoresPanel = Obj("LoadingScores", root, false);
+            remote.LoadingScoresTitle = Label("Title", remote.LoadingScoresPanel);
+            remote.LoadingScoresText = Label("Text", remote.LoadingScoresPanel);
+
+            ui.pan_Mail = Obj("Mail", root, false);
+            MailScreen mail = ui.pan_Mail.AddComponent<MailScreen>();
+            mail.myGrid = Add<UIGrid>("Grid", ui.pan_Mail);
+            mail.myScrollView = ui.pan_Mail.AddComponent<UIScrollView>();
+            mail.SendLifePrefab = MailRow("LifeRequest", "SEND A LIFE", "SendLife");
+            mail.AcceptLifePrefab = MailRow("LifeGift", "ACCEPT THE LIFE", "AcceptLife");
+            mail.SendKeyPrefab = MailRow("KeyRequest", "SEND A KEY", "SendKey");
+            mail.AcceptKeyPrefab = MailRow("KeyGift", "ACCEPT THE KEY", "AcceptKey");
+            AdButton("DeleteAll", ui.pan_Mail, "DELETE ALL", ui.gameObject, "DeleteRequests");
+            AdButton("Close", ui.pan_Mail, "X", ui.gameObject, "ExitMailScreen");
+            ShowFacebookMailCount badge = AdButton("Mail", hud, "MAIL", ui.gameObject, "EnterMailScreen").AddComponent<ShowFacebookMailCount>();
+            badge.background = Sprite("Badge", badge.gameObject, "mail_badge");
+            badge.lblCount = Label("Count", badge.background.gameObject);
+            badge.background.gameObject.SetActive(false);
+            AdButton("Achievements", hud, "ACHIEVEMENTS", ui.gameObject, "BringUpAchievementsScreen");
+            CoinPacks(coins.pan_GetCoins.gameObject, ui.BlockEverythingCollider);
+        }
+
+        // The battle's: the report's Facebook log-in and friends' scores, and the coin packs.
+        static void AddBattleServices(AARManager aar, GameObject ui, GameObject report, Coins coins)
+        {
+            FacebookRemote remote = aar.m_facebookRemote = Add<FacebookRemote>("FacebookRemote", ui);
+            remote.BlockEverythingCollider = Obj("Blocker", ui, false);
+            remote.AARFacebookLogin = AdButton("FacebookLogin", report, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromAAR");
+            remote.AARFacebookScores = HighScores(report).gameObject;
+            CoinPacks(coins.pan_GetCoins.gameObject, remote.BlockEverythingCollider);
+        }
+
+        // Four rows of friends' scores for a level: name, score, stars, picture.
+        static HighScoresList HighScores(GameObject parent)
+        {
+            HighScoresList list = Add<HighScoresList>("FacebookScores", parent);
+            list.scores = new ScoreInfo[4];
+            for (int i = 0; i < list.scores.Length; i++)
+            {
+                ScoreInfo row = list.scores[i] = Add<ScoreInfo>("Score" + (i + 1), list.gameObject);
+                row.FacebookName = Label("Name", row.gameObject);
+                row.FacebookScoreLabel = Label("Score", row.gameObject);
+                Sprite("Stars", row.gameObject).gameObject.AddComponent<FacebookStars>();
+                row.FacebookPhoto = Add<UITexture>("Picture", row.gameObject);
+            }
+            return list;
+        }
+
+        // A mail row (a prefab): the friend's name and picture, and the button that answers the request.
+        static GameObject MailRow(string name, string text, string method)
+        {
+            GameObject row = Obj(name);
+            GiftPrefab gift = row.AddComponent<GiftPrefab>();
+            gift.fbName = Label("Name", row);
+            gift.fbPicture = Add<UITexture>("Picture", row);
+            AdButton("Button", row, text, row, method);
+            Engine.RegisterPrefab("Mail/" + name, row);
+            return row;
+        }
+
+        // The get-coins panel's coin packs: BuyCoins gives each its item and price; its BUY button starts the purchase.
+        static void CoinPacks(GameObject panel, GameObject blocker)
+        {
+            panel.AddComponent<BuyCoins>().BlockEverythingCollider = blocker;
+            foreach (int n in new[] { 100, 300, 600, 1500, 4000 })
+            {
+                BuyCoinsButton pack = Add<BuyCoinsButton>("Pack" + n, panel);
+                pack.BlockEverythingCollider = blocker;
+                Label("CoinNumberLabel", pack.gameObject, n + " COINS");
+                Label("CoinLabel", AdButton("BuyButton", pack.gameObject, "", null, null), "BUY");
+            }
         }
 
         // A label that calls target's method when clicked (NGUI's UIButtonMessage).

@@ -209,6 +209,7 @@ namespace ExamplePlayer
             ui.LoadScreen = Obj("LoadScreen", root, false);
             Label("Title", ui.LoadScreen, "LOADING...");
             ui.HintText = Label("Hint", ui.LoadScreen);
+            AddServices(ui, root, hud, settings, intro, box, coins);
         }
     }
 }
