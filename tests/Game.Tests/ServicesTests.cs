@@ -22,6 +22,16 @@ namespace Game.Tests
             return ((List<object>)Json.Deserialize(File.ReadAllText(file))).Cast<Dictionary<string, object>>().ToList();
         }
 
+        // The title (which makes the Parse user), signed in to Facebook or not, then the map.
+        void OpenMap(bool login)
+        {
+            StartGame();
+            if (login) Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("wait 0.2");
+            Run("load NewFrontEnd");
+            Run("wait 0.5");
+        }
+
         [Fact]
         public void TitleLoginSignsInAndPaysTheBonusOnce()
         {
@@ -114,11 +124,90 @@ namespace Game.Tests
             Run("call FacebookRemote.AskFriendsForLives"); // logs in first
             Run("wait 0.2");
             Run("call FacebookRemote.AskFriendsForKeys");
+            Run("load NewFrontEnd");
+            Run("wait 0.5");
+            Run("call FrontEndUI.TurnOnUnlockWorldScreen");
+            Run("click UnlockWorld/Keys"); // UnlockWorld.AskFacebookFriends
             Run("wait 0.1");
 
             List<Dictionary<string, object>> sent = Requests().Where(r => (string)((Dictionary<string, object>)r["from"])["id"] == Me).ToList();
-            Assert.Equal(6, sent.Count); // to each of three friends
+            Assert.Equal(9, sent.Count); // to each of three friends
             Assert.Equal(new[] { "KeyRequest", "LifeRequest" }, sent.Select(r => (string)r["data"]).Distinct().OrderBy(d => d));
+        }
+
+        [Fact]
+        public void MailListsRequestsByKindAndHandlesEach()
+        {
+            OpenMap(true);
+            SaveGameData.iLives = 1;
+            PersistentData.m_LifeTimeStamp = DateTime.Now.ToFileTime();
+            Assert.Contains("HUD/Mail/Badge/Count: 4", Run("show"));
+            Run("click HUD/Mail");
+            string mail = Run("show");
+            foreach (string row in new[] { "LifeRequest(Clone)/Name: Alex Reed", "KeyRequest(Clone)/Name: Bea Stone", "LifeGift(Clone)/Name: Cal Moss", "KeyGift(Clone)/Name: Alex Reed" })
+                Assert.Contains("Mail/Grid/" + row, mail);
+
+            Run("click LifeRequest(Clone)/Button");
+            Run("click LifeGift(Clone)/Button");
+            Run("click KeyGift(Clone)/Button");
+            Run("wait 0.2");
+            Assert.Equal(2, SaveGameData.iLives);
+            Assert.Equal(1, SaveGameData.m_nKeys);
+            Dictionary<string, object> sent = Requests().Single(r => (string)r["to"] != Me);
+            Assert.Equal(new[] { "LifeGrant", "100000000000002" }, new[] { sent["data"], sent["to"] });
+            Assert.Equal(new[] { "KeyRequest" }, Requests().Where(r => (string)r["to"] == Me).Select(r => r["data"]));
+            Assert.Contains("HUD/Mail/Badge/Count: 1", Run("show"));
+
+            Run("click Mail/DeleteAll");
+            Run("wait 0.2");
+            Assert.DoesNotContain(Requests(), r => (string)r["to"] == Me);
+            Assert.DoesNotContain("Mail/Badge", Run("show"));
+        }
+
+        [Fact]
+        public void MapLogsInFromSettingsAndIntroAndShowsFriendsScores()
+        {
+            PersistentData.Reset();
+            SaveGameData.iMaxLevelCompleted = SaveGameData.iLastLevelPlayed = 1;
+            SaveGameData.LevelScores[1] = 2500;
+            SaveSystem.SaveGame();
+            OpenMap(false);
+            Run("click HUD/Settings");
+            Run("click Settings/FacebookLogin");
+            Run("wait 0.5");
+            Assert.Equal(50, Coins());
+            Assert.NotNull(Find<FrontEndUI>().PlayerPicture.GetComponentInChildren<UITexture>().mainTexture);
+            Run("click Settings/FacebookLogOut");
+            Assert.False(FB.IsLoggedIn);
+            Assert.Contains("Settings/FacebookLogin: LOG IN WITH FACEBOOK", Run("show"));
+
+            Run("click Settings/Close");
+            Run("click Level1/LevelButton/Button");
+            Run("click Intro/FacebookLogin");
+            Run("wait 1");
+            string intro = Run("show");
+            foreach (string row in new[] { "Score1/Name: Alex", "Score1/Score: 3100", "Score1/Stars: facebook_stars_3",
+                "Score2/Name: You", "Score2/Score: 2500", "Score3/Name: Bea", "Score3/Score: 2200" })
+                Assert.Contains("Intro/FacebookScores/" + row, intro);
+            Assert.Equal(50, Coins());
+        }
+
+        [Fact]
+        public void BuyingCoinsListsThePacksAndBillingAnswersUnpaid()
+        {
+            OpenMap(false);
+            Run("click HUD/Coins/Add");
+            string panel = Run("show");
+            Assert.Contains("GetCoins/Pack100/BuyButton/CoinLabel: $0.99", panel);
+            Assert.Contains("GetCoins/Pack4000/BuyButton/CoinLabel: $19.99", panel);
+
+            Run("click Pack300/BuyButton");
+            Run("wait 0.5");
+            Assert.Equal(0, Coins());
+            Assert.False(Find<FrontEndUI>().BlockEverythingCollider.activeSelf);
+            Assert.Empty(ParseObject.GetQuery("Purchase").FindAsync().Result);
+            Run("click GetCoins/Close");
+            Assert.True(Find<FrontEndUI>().InMap);
         }
 
         [Fact]
