@@ -31,11 +31,11 @@ namespace ExamplePlayer
         }
 
         // The map's: Facebook log-in and log-out (settings, level intro), friends' scores in the intro, the mail screen
-        // and its badge, the achievements button, the coin packs, the loading-scores panel and the input blocker.
+        // and its badge, the achievements button and the coin packs.
         static void AddServices(FrontEndUI ui, GameObject root, GameObject hud, GameObject settings, LevelIntro intro, GameObject box, Coins coins)
         {
-            FacebookRemote remote = ui.m_facebookRemote = Object.FindObjectOfType<FacebookRemote>();
-            remote.BlockEverythingCollider = ui.BlockEverythingCollider = Obj("Blocker", root, false);
+            FacebookRemote remote = ui.m_facebookRemote = RemoteParts(Object.FindObjectOfType<FacebookRemote>(), root);
+            ui.BlockEverythingCollider = remote.BlockEverythingCollider;
             remote.SettingsFacebookLogin = AdButton("FacebookLogin", settings, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromSettings");
             remote.SettingsFacebookLogOut = AdButton("FacebookLogOut", settings, "LOG OUT OF FACEBOOK", remote.gameObject, "LogOutFromSettings");
             remote.SettingsFacebookLoginCoinBonus = Label("FacebookBonus", settings, "+50 COINS").gameObject;
@@ -43,9 +43,6 @@ namespace ExamplePlayer
             remote.LevelIntroFacebookLoginCoinBonus = intro.FacebookLoginCoinBonus = Label("FacebookBonus", box, "+50 COINS").gameObject;
             remote.m_highScoreList = intro.li = HighScores(box);
             remote.LevelIntroFacebookProfiles = intro.FacebookProfiles = intro.li.gameObject;
-            remote.LoadingScoresPanel = Obj("LoadingScores", root, false);
-            remote.LoadingScoresTitle = Label("Title", remote.LoadingScoresPanel);
-            remote.LoadingScoresText = Label("Text", remote.LoadingScoresPanel);
 
             ui.pan_Mail = Obj("Mail", root, false);
             MailScreen mail = ui.pan_Mail.AddComponent<MailScreen>();
@@ -68,11 +65,20 @@ namespace ExamplePlayer
         // The battle's: the report's Facebook log-in and friends' scores, and the coin packs.
         static void AddBattleServices(AARManager aar, GameObject ui, GameObject report, Coins coins)
         {
-            FacebookRemote remote = aar.m_facebookRemote = Add<FacebookRemote>("FacebookRemote", ui);
-            remote.BlockEverythingCollider = Obj("Blocker", ui, false);
+            FacebookRemote remote = aar.m_facebookRemote = RemoteParts(Add<FacebookRemote>("FacebookRemote", ui), ui);
             remote.AARFacebookLogin = AdButton("FacebookLogin", report, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromAAR");
             remote.AARFacebookScores = HighScores(report).gameObject;
             CoinPacks(coins.pan_GetCoins.gameObject, remote.BlockEverythingCollider);
+        }
+
+        // A scene's FacebookRemote: its input blocker and its loading-scores panel.
+        static FacebookRemote RemoteParts(FacebookRemote remote, GameObject root)
+        {
+            remote.BlockEverythingCollider = Obj("Blocker", root, false);
+            remote.LoadingScoresPanel = Obj("LoadingScores", root, false);
+            remote.LoadingScoresTitle = Label("Title", remote.LoadingScoresPanel);
+            remote.LoadingScoresText = Label("Text", remote.LoadingScoresPanel);
+            return remote;
         }
 
         // Four rows of friends' scores for a level: name, score, stars, picture.

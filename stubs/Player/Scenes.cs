@@ -54,7 +54,7 @@ namespace ExamplePlayer
         {
             GameObject root = Obj("UI Root");
             root.AddComponent<UICamera>();
-            FacebookRemote remote = Add<FacebookRemote>("FacebookRemote", root);
+            FacebookRemote remote = RemoteParts(Add<FacebookRemote>("FacebookRemote", root), root);
             remote.TitleScreenFacebookElement1 = Label("FacebookLogin", root, "Log in with Facebook").gameObject;
             remote.TitleScreenFacebookElement2 = Sprite("FacebookIcon", root, "facebook_button").gameObject;
             remote.TitleScreenCoinBonusElement = Label("CoinBonus", root, "+50 coins").gameObject;
