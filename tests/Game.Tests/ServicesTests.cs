@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Facebook.MiniJSON;
 using Parse;
 using UnityEngine;
@@ -60,7 +61,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void StartsKeepAnAnonymousParseUserCountingSessionsAndLostLives()
+        public async Task StartsKeepAnAnonymousParseUserCountingSessionsAndLostLives()
         {
             StartGame();
             Run("wait 0.2");
@@ -76,15 +77,15 @@ namespace Game.Tests
 
             SaveGameData.iLastLevelPlayed = 4;
             LivesController.LoseALife();
-            ParseObject e = ParseObject.GetQuery("_Event").WhereEqualTo("name", "LostALife").FirstAsync().Result;
+            ParseObject e = await ParseObject.GetQuery("_Event").WhereEqualTo("name", "LostALife").FirstAsync();
             Assert.Equal("4", ((IDictionary<string, object>)e["dimensions"])["level"]);
         }
 
         [Fact]
-        public void FacebookLoginMergesLocalAndOnlineProgress()
+        public async Task FacebookLoginMergesLocalAndOnlineProgress()
         {
             // This Facebook account's online progress: behind in levels, ahead in worlds and on level 3.
-            ParseUser online = ParseFacebookUtils.LogInAsync(Me, "token", DateTime.Now.AddDays(1)).Result;
+            ParseUser online = await ParseFacebookUtils.LogInAsync(Me, "token", DateTime.Now.AddDays(1));
             int[] scores = Enumerable.Repeat(-1, 256).ToArray();
             scores[3] = 500;
             scores[4] = 100;
@@ -92,7 +93,7 @@ namespace Game.Tests
             online["maxLevelPlayed"] = 12;
             online["maxWorldUnlocked"] = 3;
             online["levelScores"] = scores;
-            online.SaveAsync().Wait();
+            await online.SaveAsync();
             ParseUser.LogOut();
             PersistentData.Reset();
             SaveGameData.iMaxLevelCompleted = 15;
@@ -111,7 +112,7 @@ namespace Game.Tests
             Assert.Equal(3, SaveGameData.m_nMaxWorldUnlocked);
             Assert.Equal(500, SaveGameData.LevelScores[3]);
             Assert.Equal(900, SaveGameData.LevelScores[4]);
-            online.FetchAsync().Wait();
+            await online.FetchAsync();
             Assert.Equal(online.ObjectId, ParseUser.CurrentUser.ObjectId);
             Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
             Assert.Equal(new[] { 500, 900 }, online.Get<int[]>("levelScores").Skip(3).Take(2));
@@ -193,7 +194,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyingCoinsListsThePacksAndBillingAnswersUnpaid()
+        public async Task BuyingCoinsListsThePacksAndBillingAnswersUnpaid()
         {
             OpenMap(false);
             Run("click HUD/Coins/Add");
@@ -205,7 +206,7 @@ namespace Game.Tests
             Run("wait 0.5");
             Assert.Equal(0, Coins());
             Assert.False(Find<FrontEndUI>().BlockEverythingCollider.activeSelf);
-            Assert.Empty(ParseObject.GetQuery("Purchase").FindAsync().Result);
+            Assert.Empty(await ParseObject.GetQuery("Purchase").FindAsync());
             Run("click GetCoins/Close");
             Assert.True(Find<FrontEndUI>().InMap);
         }
