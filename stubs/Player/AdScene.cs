@@ -24,8 +24,8 @@ namespace ExamplePlayer
             ads.FifteenCoinsGameObject = Label("FifteenCoins", panel, "+15 coins").gameObject;
             foreach (GameObject offer in new[] { ads.FiveCoinsGameObject, ads.TenCoinsGameObject, ads.FifteenCoinsGameObject }) offer.SetActive(false);
             ads.YesPromptGameObject = Label("YesPrompt", panel, "Watch an ad?").gameObject;
-            ads.YesButtonGameObject = AdButton("Yes", panel, "YES", ads.gameObject, "ShowAd");
-            ads.NoButtonGameObject = AdButton("No", panel, "NO", ads.gameObject, "CancelAd");
+            ads.YesButtonGameObject = MessageButton("Yes", panel, "YES", ads.gameObject, "ShowAd");
+            ads.NoButtonGameObject = MessageButton("No", panel, "NO", ads.gameObject, "CancelAd");
             ads.LoadScreen = Label("LoadScreen", root, "LOADING").transform;
             Add<TestAdsController>("TestAds", root);
         }
@@ -36,10 +36,10 @@ namespace ExamplePlayer
         {
             FacebookRemote remote = ui.m_facebookRemote = RemoteParts(Object.FindObjectOfType<FacebookRemote>(), root);
             ui.BlockEverythingCollider = remote.BlockEverythingCollider;
-            remote.SettingsFacebookLogin = AdButton("FacebookLogin", settings, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromSettings");
-            remote.SettingsFacebookLogOut = AdButton("FacebookLogOut", settings, "LOG OUT OF FACEBOOK", remote.gameObject, "LogOutFromSettings");
+            remote.SettingsFacebookLogin = MessageButton("FacebookLogin", settings, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromSettings");
+            remote.SettingsFacebookLogOut = MessageButton("FacebookLogOut", settings, "LOG OUT OF FACEBOOK", remote.gameObject, "LogOutFromSettings");
             remote.SettingsFacebookLoginCoinBonus = Label("FacebookBonus", settings, "+50 COINS").gameObject;
-            remote.LevelIntroFacebookLogin = intro.FacebookLogin = AdButton("FacebookLogin", box, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedLevelIntro");
+            remote.LevelIntroFacebookLogin = intro.FacebookLogin = MessageButton("FacebookLogin", box, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedLevelIntro");
             remote.LevelIntroFacebookLoginCoinBonus = intro.FacebookLoginCoinBonus = Label("FacebookBonus", box, "+50 COINS").gameObject;
             remote.m_highScoreList = intro.li = HighScores(box);
             remote.LevelIntroFacebookProfiles = intro.FacebookProfiles = intro.li.gameObject;
@@ -52,13 +52,13 @@ namespace ExamplePlayer
             mail.AcceptLifePrefab = MailRow("LifeGift", "ACCEPT THE LIFE", "AcceptLife");
             mail.SendKeyPrefab = MailRow("KeyRequest", "SEND A KEY", "SendKey");
             mail.AcceptKeyPrefab = MailRow("KeyGift", "ACCEPT THE KEY", "AcceptKey");
-            AdButton("DeleteAll", ui.pan_Mail, "DELETE ALL", ui.gameObject, "DeleteRequests");
-            AdButton("Close", ui.pan_Mail, "X", ui.gameObject, "ExitMailScreen");
-            ShowFacebookMailCount badge = AdButton("Mail", hud, "MAIL", ui.gameObject, "EnterMailScreen").AddComponent<ShowFacebookMailCount>();
+            MessageButton("DeleteAll", ui.pan_Mail, "DELETE ALL", ui.gameObject, "DeleteRequests");
+            MessageButton("Close", ui.pan_Mail, "X", ui.gameObject, "ExitMailScreen");
+            ShowFacebookMailCount badge = MessageButton("Mail", hud, "MAIL", ui.gameObject, "EnterMailScreen").AddComponent<ShowFacebookMailCount>();
             badge.background = Sprite("Badge", badge.gameObject, "mail_badge");
             badge.lblCount = Label("Count", badge.background.gameObject);
             badge.background.gameObject.SetActive(false);
-            AdButton("Achievements", hud, "ACHIEVEMENTS", ui.gameObject, "BringUpAchievementsScreen");
+            MessageButton("Achievements", hud, "ACHIEVEMENTS", ui.gameObject, "BringUpAchievementsScreen");
             CoinPacks(coins.pan_GetCoins.gameObject, ui.BlockEverythingCollider);
         }
 
@@ -66,7 +66,7 @@ namespace ExamplePlayer
         static void AddBattleServices(AARManager aar, GameObject ui, GameObject report, Coins coins)
         {
             FacebookRemote remote = aar.m_facebookRemote = RemoteParts(Add<FacebookRemote>("FacebookRemote", ui), ui);
-            remote.AARFacebookLogin = AdButton("FacebookLogin", report, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromAAR");
+            remote.AARFacebookLogin = MessageButton("FacebookLogin", report, "LOG IN WITH FACEBOOK", remote.gameObject, "LoginClickedFromAAR");
             remote.AARFacebookScores = HighScores(report).gameObject;
             CoinPacks(coins.pan_GetCoins.gameObject, remote.BlockEverythingCollider);
         }
@@ -104,7 +104,7 @@ namespace ExamplePlayer
             GiftPrefab gift = row.AddComponent<GiftPrefab>();
             gift.fbName = Label("Name", row);
             gift.fbPicture = Add<UITexture>("Picture", row);
-            AdButton("Button", row, text, row, method);
+            MessageButton("Button", row, text, row, method);
             Engine.RegisterPrefab("Mail/" + name, row);
             return row;
         }
@@ -118,12 +118,12 @@ namespace ExamplePlayer
                 BuyCoinsButton pack = Add<BuyCoinsButton>("Pack" + n, panel);
                 pack.BlockEverythingCollider = blocker;
                 Label("CoinNumberLabel", pack.gameObject, n + " COINS");
-                Label("CoinLabel", AdButton("BuyButton", pack.gameObject, "", null, null), "BUY");
+                Label("CoinLabel", MessageButton("BuyButton", pack.gameObject, "", null, null), "BUY");
             }
         }
 
         // A label that calls target's method when clicked (NGUI's UIButtonMessage).
-        static GameObject AdButton(string name, GameObject parent, string text, GameObject target, string method)
+        static GameObject MessageButton(string name, GameObject parent, string text, GameObject target, string method)
         {
             UIButtonMessage button = Label(name, parent, text).gameObject.AddComponent<UIButtonMessage>();
             button.target = target;
