@@ -33,6 +33,31 @@ namespace Game.Tests
             Run("wait 0.5");
         }
 
+        // Wins level 5 against one tentacle with one word, as it is played: the deal's letters fixed, the word
+        // spelled, the enemy tapped; the report follows.
+        void WinLevelFive(string word)
+        {
+            SaveGameData.iMaxLevelCompleted = 4;
+            SaveGameData.iLastLevelPlayed = PersistentData.iCurrentLevel = 5;
+            PersistentData.LevelRoundTime(5);
+            LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, 5, 1);
+            EnemySpawner.ClearSpawnInfo();
+            EnemySpawner.AddSpawnInfo(new WaveEnemyInfo("tentacle"));
+            Run("load Level_Dynamic");
+            Run("wait 1.5");
+            Run("click StartButton");
+            Run("wait 8");
+            List<Tile> tiles = TileSpawner.getCmp().getTilePool();
+            for (int i = 0; i < word.Length; i++)
+            {
+                tiles[i].setLetter(word[i]);
+                tiles[i].setScore(TileSpawner.getCmp().nGetLetterScore(word[i]));
+                Run("click " + tiles[i].name);
+            }
+            Run("click Tentacle/Enemy_Addons(Clone)/Selection");
+            Run("wait 10");
+        }
+
         [Fact]
         public void TitleLoginSignsInAndPaysTheBonusOnce()
         {
@@ -209,6 +234,55 @@ namespace Game.Tests
             Assert.Empty(await ParseObject.GetQuery("Purchase").FindAsync());
             Run("click GetCoins/Close");
             Assert.True(Find<FrontEndUI>().InMap);
+        }
+
+        [Fact]
+        public void ReportShowsFriendsScoresThenOffersTheAd()
+        {
+            StartGame();
+            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("wait 0.2");
+            WinLevelFive("QUARTZ");
+            string report = Run("show");
+            Assert.DoesNotContain("ReportCard/FacebookLogin", report);
+            Assert.Contains("ReportCard/FacebookScores/Score1/Name: You", report);
+            Assert.Contains("ReportCard/FacebookScores/Score1/Score: " + SaveGameData.LevelScores[5], report);
+            Assert.Contains("ReportCard/FacebookScores/Score2/Name: Alex", report);
+            Assert.Contains("ReportCard/FacebookScores/Score2/Score: 700", report);
+
+            Run("click ReportCard/Buttons/Map"); // level 5 and no ad yet: AARManager.ShouldShowAdThisTime
+            Run("wait 1.5");
+            Assert.Equal("Ad", Application.loadedLevelName);
+            Assert.Contains("coins by watching", Run("show"));
+        }
+
+        [Fact]
+        public void BattleAndMapGrantAchievementsAndTheScreenShowsThem()
+        {
+            StartGame();
+            Run("wait 0.2");
+            SaveGameData.bPlayAdOnce = true;
+            WinLevelFive("JACKPOTS");
+            Run("click ReportCard/FacebookLogin");
+            Run("wait 0.2");
+            Assert.Equal(50, Coins());
+            Assert.Contains("ReportCard/FacebookScores/Score1/Name: You", Run("show"));
+            Run("click ReportCard/Buttons/Map");
+            Run("wait 1");
+            Unibiller.CreditBalance("coins", 50);
+            Run("call FrontEndUI.TurnOnUnlockWorldScreen");
+            Run("click UnlockWorld/Skip");
+
+            TextWriter stderr = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try { Run("click HUD/Achievements"); }
+            finally { Console.SetError(stderr); }
+            foreach (string granted in new[] { "KNOCK_OUT", "BINGO", "EMBARKED", "CONQUEST" })
+                Assert.Contains("Achievement ACHIEVEMENT_ID_" + granted + ": 100%", log.ToString());
+            foreach (string progress in new[] { "REMOVER", "DE_INKER", "ERASERATOR", "COLLECTOR", "STAR_CATCHER", "PERFECTIONIST" })
+                Assert.Contains("Achievement ACHIEVEMENT_ID_" + progress + ": ", log.ToString());
+            Assert.DoesNotContain("LUCKY_SEVEN", log.ToString());
         }
 
         [Fact]
