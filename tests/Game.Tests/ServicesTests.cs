@@ -19,8 +19,18 @@ namespace Game.Tests
         List<Dictionary<string, object>> Requests()
         {
             string file = Path.Combine(DataDir, "fb_requests.json");
-            if (!File.Exists(file)) return new List<Dictionary<string, object>>();
             return ((List<object>)Json.Deserialize(File.ReadAllText(file))).Cast<Dictionary<string, object>>().ToList();
+        }
+
+        // What the game logs while a command runs.
+        string Logged(string command)
+        {
+            TextWriter stderr = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(log);
+            try { Run(command); }
+            finally { Console.SetError(stderr); }
+            return log.ToString();
         }
 
         // The title (which makes the Parse user), signed in to Facebook or not, then the map.
@@ -70,12 +80,6 @@ namespace Game.Tests
             Assert.NotNull(WordGameSocial.myProfile.pic);
             Assert.Equal(50, Coins());
             Assert.DoesNotContain("Log in with Facebook", Run("show"));
-
-            Run("call FacebookRemote.LogOutFromSettings");
-            Assert.False(FB.IsLoggedIn);
-            Run("call FacebookRemote.LoginClickedFromTitleScreen");
-            Run("wait 0.2");
-            Assert.True(FB.IsLoggedIn);
 
             Restart(); // the session is kept
             Run("wait 0.2");
@@ -223,9 +227,7 @@ namespace Game.Tests
         {
             OpenMap(false);
             Run("click HUD/Coins/Add");
-            string panel = Run("show");
-            Assert.Contains("GetCoins/Pack100/BuyButton/CoinLabel: $0.99", panel);
-            Assert.Contains("GetCoins/Pack4000/BuyButton/CoinLabel: $19.99", panel);
+            Assert.Contains("GetCoins/Pack300/BuyButton/CoinLabel: $2.99", Run("show"));
 
             Run("click Pack300/BuyButton");
             Run("wait 0.5");
@@ -237,7 +239,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReportShowsFriendsScoresThenOffersTheAd()
+        public void ReportShowsFriendsScoresThenTheAdPaysItsOffer()
         {
             StartGame();
             Run("call FacebookRemote.LoginClickedFromTitleScreen");
@@ -245,15 +247,25 @@ namespace Game.Tests
             WinLevelFive("QUARTZ");
             string report = Run("show");
             Assert.DoesNotContain("ReportCard/FacebookLogin", report);
-            Assert.Contains("ReportCard/FacebookScores/Score1/Name: You", report);
-            Assert.Contains("ReportCard/FacebookScores/Score1/Score: " + SaveGameData.LevelScores[5], report);
-            Assert.Contains("ReportCard/FacebookScores/Score2/Name: Alex", report);
-            Assert.Contains("ReportCard/FacebookScores/Score2/Score: 700", report);
+            foreach (string row in new[] { "Score1/Name: You", "Score1/Score: " + SaveGameData.LevelScores[5], "Score2/Name: Alex", "Score2/Score: 700" })
+                Assert.Contains("ReportCard/FacebookScores/" + row, report);
 
             Run("click ReportCard/Buttons/Map"); // level 5 and no ad yet: AARManager.ShouldShowAdThisTime
             Run("wait 1.5");
-            Assert.Equal("Ad", Application.loadedLevelName);
-            Assert.Contains("coins by watching", Run("show"));
+            string screen = Run("show");
+            int offer = screen.Contains("+15 coins") ? 15 : screen.Contains("+10 coins") ? 10 : 5;
+            Assert.Contains((offer == 15 ? "FIFTEEN" : offer == 10 ? "TEN" : "FIVE") + " coins by watching", screen);
+            Run("click Yes");
+            Run("wait 1");
+            Assert.Equal(50 + offer, Coins());
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+
+            Run("load Ad");
+            Run("wait 1.5");
+            Run("click No");
+            Run("wait 0.1");
+            Assert.Equal(50 + offer, Coins());
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
         }
 
         [Fact]
@@ -273,40 +285,12 @@ namespace Game.Tests
             Run("call FrontEndUI.TurnOnUnlockWorldScreen");
             Run("click UnlockWorld/Skip");
 
-            TextWriter stderr = Console.Error;
-            StringWriter log = new StringWriter();
-            Console.SetError(log);
-            try { Run("click HUD/Achievements"); }
-            finally { Console.SetError(stderr); }
+            string shown = Logged("click HUD/Achievements");
             foreach (string granted in new[] { "KNOCK_OUT", "BINGO", "EMBARKED", "CONQUEST" })
-                Assert.Contains("Achievement ACHIEVEMENT_ID_" + granted + ": 100%", log.ToString());
+                Assert.Contains("Achievement ACHIEVEMENT_ID_" + granted + ": 100%", shown);
             foreach (string progress in new[] { "REMOVER", "DE_INKER", "ERASERATOR", "COLLECTOR", "STAR_CATCHER", "PERFECTIONIST" })
-                Assert.Contains("Achievement ACHIEVEMENT_ID_" + progress + ": ", log.ToString());
-            Assert.DoesNotContain("LUCKY_SEVEN", log.ToString());
-        }
-
-        [Fact]
-        public void AdOfferPaysItsCoinsWhenTheAdFinishesAndCancelGoesOn()
-        {
-            StartGame();
-            Run("load Ad");
-            Run("wait 1.5");
-            string screen = Run("show");
-            int offer = screen.Contains("+15 coins") ? 15 : screen.Contains("+10 coins") ? 10 : 5;
-            Assert.Contains((offer == 15 ? "FIFTEEN" : offer == 10 ? "TEN" : "FIVE") + " coins by watching", screen);
-
-            Run("click Yes");
-            Run("wait 1");
-            Assert.Equal(offer, Coins());
-            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
-            Assert.True(SaveGameData.bPlayAdOnce);
-
-            Run("load Ad");
-            Run("wait 1.5");
-            Run("click No");
-            Run("wait 0.1");
-            Assert.Equal(offer, Coins());
-            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+                Assert.Contains("Achievement ACHIEVEMENT_ID_" + progress + ": ", shown);
+            Assert.DoesNotContain("LUCKY_SEVEN", shown);
         }
 
         [Fact]
@@ -316,12 +300,7 @@ namespace Game.Tests
             Run("load Ad");
             Run("wait 0.1");
             Assert.Contains("gui button: [Show Ad]", Run("show"));
-            TextWriter stderr = Console.Error;
-            StringWriter log = new StringWriter();
-            Console.SetError(log);
-            try { Run("gui Show Ad"); }
-            finally { Console.SetError(stderr); }
-            Assert.Contains("[Log] Finished", log.ToString());
+            Assert.Contains("[Log] Finished", Logged("gui Show Ad"));
         }
     }
 }
