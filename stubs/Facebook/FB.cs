@@ -1,4 +1,4 @@
-// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network.
+// Stand-in for the Facebook Unity SDK 6.x (FB, FBResult, namespace Facebook): a plain local sign-in to the profile in stubs/Facebook/profile.json, no network; answers arrive at the next frame; the session is kept in the data folder.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -36,7 +36,7 @@ public class FBResult
 }
 
 // Sign-in answers from the local profile; app requests live in
-// Application.persistentDataPath/fb_requests.json, a JSON array of
+// Application.persistentDataPath/fb_requests.json (at first the profile's "requests"), a JSON array of
 // {"id","to","from":{"id","name"},"data","message",...}; a request without "to" is for the profile.
 public static class FB
 {
@@ -48,13 +48,36 @@ public static class FB
     public static string AccessToken { get; private set; } = "";
     public static DateTime AccessTokenExpiresAt { get; private set; }
 
+    // A session of an earlier run (fb_session in the data folder) is restored, as the SDK keeps its token.
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
     {
         IsInitialized = true;
+        if (File.Exists(SessionPath())) SignIn();
         if (onInitComplete != null) onInitComplete();
     }
 
+    // The sign-in dialog answers at the next frame.
     public static void Login(string scope = "", FacebookDelegate callback = null)
+    {
+        Engine.Later(() => LoginNow(callback));
+    }
+
+    static void LoginNow(FacebookDelegate callback)
+    {
+        if (!SignIn())
+        {
+            Answer(callback, new FBResult(null, "No local Facebook profile in stubs/Facebook/profile.json"));
+            return;
+        }
+        File.WriteAllText(SessionPath(), UserId);
+        Dictionary<string, object> reply = new Dictionary<string, object>();
+        reply["is_logged_in"] = true;
+        reply["user_id"] = UserId;
+        reply["access_token"] = AccessToken;
+        Answer(callback, new FBResult(Json.Serialize(reply)));
+    }
+
+    static bool SignIn()
     {
         string path = Path.Combine(AppContext.BaseDirectory, "stubs", "Facebook", "profile.json");
         if (!File.Exists(path)) path = Path.Combine(AppContext.BaseDirectory, "Facebook", "profile.json");
@@ -62,18 +85,13 @@ public static class FB
         if (profile == null || !profile.ContainsKey("id"))
         {
             profile = null;
-            Answer(callback, new FBResult(null, "No local Facebook profile at " + path));
-            return;
+            return false;
         }
         IsLoggedIn = true;
         UserId = Convert.ToString(profile["id"], CultureInfo.InvariantCulture);
         AccessToken = "local-token-" + UserId;
         AccessTokenExpiresAt = DateTime.UtcNow.AddDays(60);
-        Dictionary<string, object> reply = new Dictionary<string, object>();
-        reply["is_logged_in"] = true;
-        reply["user_id"] = UserId;
-        reply["access_token"] = AccessToken;
-        Answer(callback, new FBResult(Json.Serialize(reply)));
+        return true;
     }
 
     public static void Logout()
@@ -82,6 +100,12 @@ public static class FB
         UserId = "";
         AccessToken = "";
         AccessTokenExpiresAt = DateTime.MinValue;
+        File.Delete(SessionPath());
+    }
+
+    static string SessionPath()
+    {
+        return Path.Combine(Application.persistentDataPath, "fb_session");
     }
 
     public static void API(string query, HttpMethod method, FacebookDelegate callback = null, Dictionary<string, string> formData = null)
@@ -221,9 +245,10 @@ public static class FB
         Answer(callback, new FBResult(Json.Serialize(reply)));
     }
 
+    // Answers arrive at the next frame, as from the network.
     static void Answer(FacebookDelegate callback, FBResult result)
     {
-        if (callback != null) callback(result);
+        if (callback != null) Engine.Later(() => callback(result));
     }
 
     static Dictionary<string, object> Wrap(List<object> data)
@@ -252,7 +277,8 @@ public static class FB
     {
         List<Dictionary<string, object>> list = new List<Dictionary<string, object>>();
         string path = RequestsPath();
-        List<object> arr = File.Exists(path) ? Json.Deserialize(File.ReadAllText(path)) as List<object> : null;
+        // Until the file exists, the profile's "requests": what friends sent before the first start.
+        List<object> arr = File.Exists(path) ? Json.Deserialize(File.ReadAllText(path)) as List<object> : profile.GetValueOrDefault("requests") as List<object>;
         if (arr != null)
             foreach (object r in arr)
                 if (r is Dictionary<string, object>) list.Add((Dictionary<string, object>)r);

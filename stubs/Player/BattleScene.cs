@@ -163,6 +163,7 @@ namespace ExamplePlayer
             coins.CoinDisplay = Label("Count", coins.gameObject);
             aar.pan_BuyCoins = coins.pan_GetCoins = Panel("GetCoins", ui);
             Label("Label", coins.pan_GetCoins.gameObject, "GET MORE COINS");
+            AddBattleServices(aar, ui, report, coins);
             aar.pan_Congrats = Panel("Congrats", ui);
             GameObject congrats = aar.pan_Congrats.gameObject;
             aar.CongratsTitleText = Label("Title", congrats);

@@ -26,7 +26,7 @@ namespace UnityEngine.SocialPlatforms
 
 namespace UnityEngine
 {
-    // What Social.ReportProgress recorded: the highest progress per achievement id.
+    // What Social.ReportProgress recorded: the highest progress per achievement id (Engine.Reset clears it).
     public static class SocialRecord
     {
         internal static readonly Dictionary<string, double> progress = new Dictionary<string, double>();
