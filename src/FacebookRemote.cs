@@ -217,11 +217,10 @@ public class FacebookRemote : MonoBehaviour
     //========================
     public void SetupFacebookSettings()
     {
-        // When logged in, the login button is hidden and the log-out button shown.
+        // When logged in, only the login button is hidden; the log-out button is left as it is.
         if (FB.IsLoggedIn)
         {
             NGUITools.SetActive(SettingsFacebookLogin, false);
-            NGUITools.SetActive(SettingsFacebookLogOut, true);
         }
         else
         {

@@ -207,6 +207,8 @@ namespace Game.Tests
             Run("wait 0.5");
             Assert.Equal(50, Coins());
             Assert.NotNull(Find<FrontEndUI>().PlayerPicture.GetComponentInChildren<UITexture>().mainTexture);
+            Run("load NewFrontEnd");
+            Run("click HUD/Settings");
             Run("click Settings/FacebookLogOut");
             Assert.False(FB.IsLoggedIn);
             Assert.Contains("Settings/FacebookLogin: LOG IN WITH FACEBOOK", Run("show"));
