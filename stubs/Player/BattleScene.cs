@@ -110,7 +110,6 @@ namespace ExamplePlayer
             bc.ShuffleLabel = Label("Shuffles", ui);
             bc.PauseButton = Button("PauseButton", ui, bc, "OnClickTogglePause", "PAUSE");
 
-            Add<FacebookRemote>("FacebookRemote", ui);
             AARManager aar = Add<AARManager>("AARManager", ui);
             aar.gameObject.AddComponent<TextDatabase>();
             aar.Pausebutton = bc.PauseButton;
