@@ -12,7 +12,6 @@ namespace Game.Tests
     public class BattleTests : TestGame
     {
         static BattleController Bc { get { return Find<BattleController>(); } }
-        static List<Tile> Tiles { get { return TileSpawner.getCmp().getTilePool(); } }
         static List<CharacterBase> Enemies { get { return Bc.Enemies; } }
         static Player Hero { get { return Find<Player>(); } }
 
@@ -37,16 +36,6 @@ namespace Game.Tests
 
         // Ready, set, spell, the deal, then the player's turn.
         void StartRound() { Run("click StartButton"); Run("wait 8"); }
-
-        // Fixes the deal's letters, as the tutorial's fixed sets do.
-        static void Deal(string letters)
-        {
-            for (int i = 0; i < letters.Length; i++)
-            {
-                Tiles[i].setLetter(letters[i]);
-                Tiles[i].setScore(TileSpawner.getCmp().nGetLetterScore(letters[i]));
-            }
-        }
 
         void Spell(string word)
         {

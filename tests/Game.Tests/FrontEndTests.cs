@@ -27,7 +27,6 @@ namespace Game.Tests
             Assert.Equal("NewFrontEnd", Application.loadedLevelName);
         }
         static LevelButton Button(int n) { return Commands.FindObject("Level" + n + "/LevelButton").GetComponent<LevelButton>(); }
-        static decimal Coins() { return Unibiller.GetCurrencyBalance("coins"); }
         static object Static(Type t, string name) { return t.GetField(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null); }
         static bool Active(string path) { return Commands.FindObject("UI Root/" + path).activeInHierarchy; }
 

@@ -14,8 +14,6 @@ namespace Game.Tests
     {
         const string Me = "100000000000001"; // stubs/Facebook/profile.json, with three friends
 
-        static decimal Coins() { return Unibiller.GetCurrencyBalance("coins"); }
-
         List<Dictionary<string, object>> Requests()
         {
             string file = Path.Combine(DataDir, "fb_requests.json");
@@ -57,13 +55,8 @@ namespace Game.Tests
             Run("wait 1.5");
             Run("click StartButton");
             Run("wait 8");
-            List<Tile> tiles = TileSpawner.getCmp().getTilePool();
-            for (int i = 0; i < word.Length; i++)
-            {
-                tiles[i].setLetter(word[i]);
-                tiles[i].setScore(TileSpawner.getCmp().nGetLetterScore(word[i]));
-                Run("click " + tiles[i].name);
-            }
+            Deal(word);
+            for (int i = 0; i < word.Length; i++) Run("click " + Tiles[i].name);
             Run("click Tentacle/Enemy_Addons(Clone)/Selection");
             Run("wait 10");
         }

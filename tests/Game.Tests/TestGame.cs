@@ -61,5 +61,17 @@ namespace Game.Tests
         protected void StartGame() { ExamplePlayer.Scenes.Start(); }
         protected string Run(string command) { return ExamplePlayer.Commands.Run(command); }
         protected static T Find<T>() where T : Component { return (T)Engine.FindInScene(typeof(T)); }
+        protected static decimal Coins() { return Unibiller.GetCurrencyBalance("coins"); }
+        protected static System.Collections.Generic.List<Tile> Tiles { get { return TileSpawner.getCmp().getTilePool(); } }
+
+        // Fixes the battle deal's letters, as the tutorial's fixed sets do.
+        protected static void Deal(string letters)
+        {
+            for (int i = 0; i < letters.Length; i++)
+            {
+                Tiles[i].setLetter(letters[i]);
+                Tiles[i].setScore(TileSpawner.getCmp().nGetLetterScore(letters[i]));
+            }
+        }
     }
 }
