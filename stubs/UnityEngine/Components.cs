@@ -135,7 +135,6 @@ namespace UnityEngine
     {
         public static Color color = Color.white;
         public static int depth { get; set; }
-        public static GUISkin skin { get; set; }
         internal static bool Pressed(string text)
         {
             Engine.GuiButtons.Add(text);

@@ -145,8 +145,6 @@ namespace UnityEngine
 
         public string text { get; private set; }
         public string error { get; private set; }
-        public bool isDone { get { return true; } }
-        public WWW(string url) : this(url, null, null) { }
         public WWW(string url, byte[] postData, Dictionary<string, string> headers)
         {
             foreach (KeyValuePair<string, Func<string, byte[], Dictionary<string, string>, string>> h in s_Handlers)

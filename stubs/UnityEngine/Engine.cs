@@ -362,12 +362,6 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerator InvokeLater(MonoBehaviour mb, string method, float time)
-        {
-            yield return new WaitForSeconds(time);
-            SendMessage(mb.gameObject, method, null, false, SendMessageOptions.DontRequireReceiver);
-        }
-
         // ---------- Instantiate: a deep copy of the hierarchy and its components' fields ----------
         internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
         {
