@@ -372,6 +372,7 @@ public static class PersistentData {
 
 		//facebook info		
 		bw.Write(SaveGameData.m_szFacebookID);
+		bw.Write(SaveGameData.bLoginFacebookBonusGiven);
 
 		//Save Enemy Bosses AI memory values
 		bw.Write (SaveGameData.m_nScroodlesErased);
@@ -461,6 +462,7 @@ public static class PersistentData {
 		SaveGameData.bSmartPlayerEquipped = br.ReadBoolean();
 	
 		SaveGameData.m_szFacebookID = br.ReadString();
+		SaveGameData.bLoginFacebookBonusGiven = br.ReadBoolean();
 	
 		// Load Enemy Bosses AI memory values
 		SaveGameData.m_nScroodlesErased = br.ReadInt32();

@@ -48,12 +48,15 @@ public static class FB
     public static string AccessToken { get; private set; } = "";
     public static DateTime AccessTokenExpiresAt { get; private set; }
 
-    // A session of an earlier run (fb_session in the data folder) is restored, as the SDK keeps its token.
+    // Init answers at the next frame; a session of an earlier run (fb_session in the data folder) is restored, as the SDK keeps its token.
     public static void Init(InitDelegate onInitComplete, HideUnityDelegate onHideUnity = null, string authResponse = null)
     {
-        IsInitialized = true;
-        if (File.Exists(SessionPath())) SignIn();
-        if (onInitComplete != null) onInitComplete();
+        Engine.Later(() =>
+        {
+            IsInitialized = true;
+            if (File.Exists(SessionPath())) SignIn();
+            if (onInitComplete != null) onInitComplete();
+        });
     }
 
     // The sign-in dialog answers at the next frame.

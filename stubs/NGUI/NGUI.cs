@@ -65,7 +65,11 @@ public class UIButtonColor : UIWidgetContainer { }
 
 public class UIButton : UIButtonColor
 {
-    public bool isEnabled = true;
+    // As in NGUI, a button is enabled through its collider: a disabled one takes no tap.
+    public bool isEnabled
+    {
+        set { Collider c = GetComponent<Collider>(); if (c != null) c.enabled = value; }
+    }
 }
 
 public class UITweener : MonoBehaviour { }

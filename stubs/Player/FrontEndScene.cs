@@ -56,6 +56,7 @@ namespace ExamplePlayer
                 info.isWorldGate = n > 1 && (n - 1) % 20 == 0;
                 LevelButton lb = Add<LevelButton>("LevelButton", info.gameObject);
                 lb.unockanim = lb.gameObject.AddComponent<Animation>();
+                lb.unockanim["default"].endEvent = "Unlock";
                 Label("LevelNumber", lb.gameObject);
                 Button("Button", lb.gameObject, ui, "ShowLevelIntro", "");
                 lb.Background = Sprite("Background", lb.gameObject, "levelselect_button_grey");
@@ -111,7 +112,9 @@ namespace ExamplePlayer
             intro.BestScoreString = Label("Score", intro.BestScoreTransform.gameObject);
             for (int s = 1; s <= 3; s++)
             {
-                Set(intro, "s_FullStar" + s, Sprite("Star" + s, box, "star_full"));
+                UISprite full = Sprite("Star" + s, box, "star_full");
+                full.gameObject.SetActive(false);
+                Set(intro, "s_FullStar" + s, full);
                 Set(intro, "s_EmptyStar" + s, Sprite("EmptyStar" + s, box));
             }
             for (int e = 1; e <= 5; e++)

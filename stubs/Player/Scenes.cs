@@ -56,14 +56,14 @@ namespace ExamplePlayer
             GameObject root = Obj("UI Root");
             root.AddComponent<UICamera>();
             FacebookRemote remote = RemoteParts(Add<FacebookRemote>("FacebookRemote", root), root);
-            remote.TitleScreenFacebookElement1 = Label("FacebookLogin", root, "Log in with Facebook").gameObject;
+            remote.TitleScreenFacebookElement1 = Button("FacebookLogin", root, remote, "LoginClickedFromTitleScreen", "Log in with Facebook");
             remote.TitleScreenFacebookElement2 = Sprite("FacebookIcon", root, "facebook_button").gameObject;
             remote.TitleScreenCoinBonusElement = Label("CoinBonus", root, "+50 coins").gameObject;
             TitleScreen title = Add<TitleScreen>("TitleScreen", root);
-            title.TapGuyAnimator = Add<Animator>("Guy", root);
+            title.TapGuyAnimator = Button("Guy", root, title, "TapGuy").AddComponent<Animator>();
             title.Snare = title.TapGuyAnimator.gameObject.AddComponent<AudioSource>();
             title.m_FacebookRemote = remote;
-            Label("StartButton", root, "START");
+            Button("StartButton", root, title, "StartButton", "START");
         }
     }
 }

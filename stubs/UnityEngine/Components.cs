@@ -48,19 +48,28 @@ namespace UnityEngine
         public float length = 1f;
         public float time;
         public float speed = 1f;
+        public string endEvent; // the clip's animation event at its end: a method sent to the object's scripts
     }
 
+    // A clip plays for its length in scaled time, then its end event is sent.
     public sealed class Animation : Behaviour
     {
         readonly Dictionary<string, AnimationState> m_States = new Dictionary<string, AnimationState>();
         public string lastPlayed;
         public bool isPlaying;
+        float m_Played;
         public AnimationState this[string name]
         {
             get { AnimationState s; if (!m_States.TryGetValue(name, out s)) m_States[name] = s = new AnimationState(); return s; }
         }
-        public bool Play() { isPlaying = true; lastPlayed = lastPlayed ?? "default"; return true; }
-        public bool Play(string animation) { isPlaying = true; lastPlayed = animation; return true; }
+        public bool Play() { return Play(lastPlayed ?? "default"); }
+        public bool Play(string animation) { isPlaying = true; lastPlayed = animation; m_Played = 0; return true; }
+        internal void Advance(float deltaTime)
+        {
+            if (!isPlaying || (m_Played += deltaTime) < this[lastPlayed].length) return;
+            isPlaying = false;
+            if (this[lastPlayed].endEvent != null) gameObject.SendMessage(this[lastPlayed].endEvent);
+        }
         public void Stop() { isPlaying = false; }
         public void Stop(string name) { if (lastPlayed == name) isPlaying = false; }
     }

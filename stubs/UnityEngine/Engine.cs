@@ -102,6 +102,8 @@ namespace UnityEngine
                 if (!mb.m_Started && Runs(mb)) { mb.m_Started = true; Call(mb, "Start"); }
             foreach (MonoBehaviour mb in Behaviours()) if (mb.m_Started && Runs(mb)) Call(mb, "Update");
             StepCoroutines();
+            foreach (GameObject go in s_Objects.ToArray())
+                foreach (Component c in go.m_Components.ToArray()) { Animation a = c as Animation; if (a != null && a.enabled && go.activeInHierarchy) a.Advance(Time.deltaTime); }
             foreach (MonoBehaviour mb in Behaviours()) if (mb.m_Started && Runs(mb)) Call(mb, "LateUpdate");
             GuiLabels.Clear(); GuiButtons.Clear();
             foreach (MonoBehaviour mb in Behaviours()) if (mb.m_Started && Runs(mb)) Call(mb, "OnGUI");
