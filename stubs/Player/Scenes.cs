@@ -57,8 +57,11 @@ namespace ExamplePlayer
             root.AddComponent<UICamera>();
             FacebookRemote remote = RemoteParts(Add<FacebookRemote>("FacebookRemote", root), root);
             remote.TitleScreenFacebookElement1 = Button("FacebookLogin", root, remote, "LoginClickedFromTitleScreen", "Log in with Facebook");
+            // The bonus's icon and text start hidden: the title shows them while the bonus is unclaimed.
             remote.TitleScreenFacebookElement2 = Sprite("FacebookIcon", root, "facebook_button").gameObject;
+            remote.TitleScreenFacebookElement2.SetActive(false);
             remote.TitleScreenCoinBonusElement = Label("CoinBonus", root, "+50 coins").gameObject;
+            remote.TitleScreenCoinBonusElement.SetActive(false);
             TitleScreen title = Add<TitleScreen>("TitleScreen", root);
             title.TapGuyAnimator = Button("Guy", root, title, "TapGuy").AddComponent<Animator>();
             title.Snare = title.TapGuyAnimator.gameObject.AddComponent<AudioSource>();

@@ -15,23 +15,19 @@ namespace Game.Tests
         static List<CharacterBase> Enemies { get { return Bc.Enemies; } }
         static Player Hero { get { return Find<Player>(); } }
 
-        // Enters a ladder level as the map does (the save names it, LevelSetup queues it, the scene loads);
-        // enemies, when given, replace the level's spawn list.
+        // A save with the levels before this one done and the first ad seen (a win's Map goes to the map), the
+        // title, then the level through the map; enemies, when given, replace the level's own.
         void Enter(int level, params string[] enemies)
         {
             SaveGameData.iMaxLevelCompleted = Math.Max(SaveGameData.iMaxLevelCompleted, level - 1);
-            SaveGameData.iLastLevelPlayed = PersistentData.iCurrentLevel = level;
+            SaveGameData.m_nMaxWorldUnlocked = (level - 1) / 20 + 1;
             SaveGameData.bPlayAdOnce = true;
             SaveGameData.iLives = 3;
-            PersistentData.LevelRoundTime(level);
+            PersistentData.m_LifeTimeStamp = DateTime.Now.ToFileTime();
             SaveSystem.SaveGame();
-            Scenes.Register();
-            LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, level, 1);
-            Random.seed = level;
-            if (enemies.Length > 0) EnemySpawner.ClearSpawnInfo();
-            foreach (string enemy in enemies) EnemySpawner.AddSpawnInfo(new WaveEnemyInfo(enemy));
-            Run("load Level_Dynamic");
-            Run("wait 1.5");
+            StartGame();
+            EnterLevel(level, enemies);
+            Assert.Equal("Level_Dynamic", Application.loadedLevelName);
         }
 
         // Ready, set, spell, the deal, then the player's turn.
@@ -69,7 +65,7 @@ namespace Game.Tests
         public void LevelOneTeachesTheGameWithTheWordThink()
         {
             StartGame();
-            Run("call TitleScreen.StartButton");
+            Run("click UI Root/StartButton");
             foreach (string step in new[] { "BadGuy_1", "playerTut", "healthTut", "battleTut" })
             {
                 Run("wait 5");
@@ -343,7 +339,8 @@ namespace Game.Tests
             Assert.Equal(1, SaveGameData.iLives);
             Assert.Equal("YOU'RE BACK IN THE GAME!", Find<AARManager>().CongratsTitleText.text);
             Run("wait 1");
-            Assert.Same(Hero, Bc.m_RoundInfo.turnOwner == null ? Hero : Bc.m_RoundInfo.turnOwner);
+            StartRound();
+            Assert.Same(Hero, Bc.m_RoundInfo.turnOwner);
         }
 
         [Fact]

@@ -36,7 +36,6 @@ namespace Game.Tests
             OpenMap(3, 250, () => SaveGameData.iLives = 2, 100000, 2500, 4500);
 
             Assert.Equal(new[] { 3, 1, 2, 0 }, new[] { Button(1).iStars, Button(2).iStars, Button(3).iStars, Button(4).iStars });
-            Assert.Equal(AARManager.StarsForScore(2500, 2), Button(2).iStars);
             string screen = Run("show");
             Assert.Contains("Level1/LevelButton/Background: levelselect_button_gold", screen);
             Assert.Contains("Level3/LevelButton/Star2: star_full", screen);
@@ -54,12 +53,13 @@ namespace Game.Tests
         [Fact]
         public void PickingALevelShowsItsIntroAndPlayStartsTheBattle()
         {
-            OpenMap(3, scores: new[] { 9000, 9000, 3000 });
+            OpenMap(3, scores: new[] { 9000, 9000, 1500 });   // level 3's first star is at 2,000
             Run("click Level3/LevelButton/Button");
             string intro = Run("show");
             Assert.Contains("Intro/Title: LEVEL 3", intro);
             Assert.Contains("Intro/Enemy4/Sprite: enemy_slug_256x256", intro);
-            Assert.Contains("Intro/BestScore/Score: 3,000", intro);
+            Assert.Contains("Intro/BestScore/Score: 1,500", intro);
+            Assert.DoesNotContain("Intro/Star1: star_full", intro);
             Run("click Intro/Back");
             Run("wait 1.1");
             Assert.False(Active("LevelIntro"));
@@ -94,7 +94,11 @@ namespace Game.Tests
             Run("wait 1.5");
             Assert.True(Button(4).unockanim.isPlaying);
             Run("wait 2");
-            Assert.Contains("Intro/Title: LEVEL 4", Run("show"));
+            string screen = Run("show");
+            Assert.Contains("Intro/Title: LEVEL 4", screen);
+            Assert.Contains("Level4/LevelButton/Background: levelselect_button_normal", screen);
+            Assert.Contains("Level4/LevelButton/Sparkle: sparkle", screen);
+            Assert.DoesNotContain("Level4/LevelButton/Lock", screen);
 
             // The last level won: no next level to unlock; the map still opens every world's gate.
             SaveGameData.iMaxLevelCompleted = SaveGameData.iLastLevelPlayed = 120;
@@ -146,6 +150,10 @@ namespace Game.Tests
             Run("wait 0.1");
             Assert.Equal(3, SaveGameData.iLives);
             Assert.Contains("Lives/Timer: FULL", Run("show"));
+            Run("click HUD/Lives/Add");
+            Run("click GetLives/Buy");                 // full: the refill button is off
+            Assert.False(Active("GetCoins"));
+            Run("click GetLives/Close");
 
             SaveGameData.iLives = 1;
             PersistentData.m_LifeTimeStamp = DateTime.Now.ToFileTime();

@@ -41,18 +41,13 @@ namespace Game.Tests
             Run("wait 0.5");
         }
 
-        // Wins level 5 against one tentacle with one word, as it is played: the deal's letters fixed, the word
-        // spelled, the enemy tapped; the report follows.
+        // Wins level 5 against one tentacle with one word, as it is played: the level from the map, the deal's
+        // letters fixed, the word spelled, the enemy tapped; the report follows.
         void WinLevelFive(string word)
         {
             SaveGameData.iMaxLevelCompleted = 4;
-            SaveGameData.iLastLevelPlayed = PersistentData.iCurrentLevel = 5;
-            PersistentData.LevelRoundTime(5);
-            LevelSetup.vSetupForPlayerLevel(LevelSetup.LevelType.ladder, 5, 1);
-            EnemySpawner.ClearSpawnInfo();
-            EnemySpawner.AddSpawnInfo(new WaveEnemyInfo("tentacle"));
-            Run("load Level_Dynamic");
-            Run("wait 1.5");
+            SaveSystem.SaveGame();
+            EnterLevel(5, "tentacle");
             Run("click StartButton");
             Run("wait 8");
             Deal(word);
@@ -65,7 +60,7 @@ namespace Game.Tests
         public void TitleLoginSignsInAndPaysTheBonusOnce()
         {
             StartGame();
-            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+            Run("click UI Root/FacebookLogin");
             Run("wait 0.2");
 
             Assert.True(FB.IsLoggedIn);
@@ -78,7 +73,20 @@ namespace Game.Tests
             Run("wait 0.2");
             Assert.True(FB.IsLoggedIn);
             Assert.DoesNotContain("Log in with Facebook", Run("show"));
-            Run("call FacebookRemote.LoginClickedFromTitleScreen");
+
+            // Logged out on the map, then a new start: the login is offered again, the bonus is not.
+            Run("load NewFrontEnd");
+            Run("wait 0.5");
+            Run("click HUD/Settings");
+            Run("click Settings/FacebookLogOut");
+            Restart();
+            Run("wait 0.2");
+            string title = Run("show");
+            Assert.Contains("Log in with Facebook", title);
+            Assert.DoesNotContain("+50 coins", title);
+            Run("click UI Root/FacebookLogin");
+            Run("wait 0.2");
+            Assert.True(FB.IsLoggedIn);
             Assert.Equal(50, Coins());
         }
 
@@ -138,6 +146,14 @@ namespace Game.Tests
             Assert.Equal(online.ObjectId, ParseUser.CurrentUser.ObjectId);
             Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
             Assert.Equal(new[] { 500, 900 }, online.Get<int[]>("levelScores").Skip(3).Take(2));
+
+            // A new start while signed in keeps both.
+            Restart();
+            Run("wait 0.3");
+            Assert.Equal(15, SaveGameData.iMaxLevelCompleted);
+            Assert.Equal(900, SaveGameData.LevelScores[4]);
+            await online.FetchAsync();
+            Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
         }
 
         [Fact]

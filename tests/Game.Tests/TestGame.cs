@@ -64,6 +64,24 @@ namespace Game.Tests
         protected static decimal Coins() { return Unibiller.GetCurrencyBalance("coins"); }
         protected static System.Collections.Generic.List<Tile> Tiles { get { return TileSpawner.getCmp().getTilePool(); } }
 
+        // Enters a level as the player does: the map, the level's button, Play in its intro. The enemies, when
+        // given, replace the level's own; the random numbers start from the level's number.
+        protected void EnterLevel(int level, params string[] enemies)
+        {
+            Run("load NewFrontEnd");
+            Run("wait 1");
+            if (enemies.Length > 0)
+            {
+                System.Collections.Generic.List<WaveEnemyInfo> wave = LevelLibrary.GetWorldInfo(0).levels[level].waves[0].enemies;
+                wave.Clear();
+                foreach (string enemy in enemies) wave.Add(new WaveEnemyInfo(enemy));
+            }
+            Run("click Level" + level + "/LevelButton/Button");
+            Run("click Intro/Play");
+            UnityEngine.Random.seed = level;
+            Run("wait 1.5");
+        }
+
         // Fixes the battle deal's letters, as the tutorial's fixed sets do.
         protected static void Deal(string letters)
         {

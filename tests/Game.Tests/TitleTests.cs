@@ -25,7 +25,7 @@ namespace Game.Tests
         public void StartButtonGoesToLevelOneTheFirstTime()
         {
             StartGame();
-            Run("call TitleScreen.StartButton");
+            Run("click UI Root/StartButton");
             Run("wait 0.5");
 
             Assert.Equal("Level_Dynamic", Application.loadedLevelName);
@@ -40,7 +40,7 @@ namespace Game.Tests
             SaveGameData.iMaxLevelCompleted = 1;
             SaveSystem.SaveGame();
             StartGame();
-            Run("call TitleScreen.StartButton");
+            Run("click UI Root/StartButton");
             Run("wait 0.5");
 
             Assert.Contains("scene: NewFrontEnd (1)", Run("show"));
@@ -50,7 +50,7 @@ namespace Game.Tests
         public void TappingTheGuyHurtsHimWithASnare()
         {
             StartGame();
-            Run("call TitleScreen.TapGuy");
+            Run("click UI Root/Guy");
 
             TitleScreen title = Find<TitleScreen>();
             Assert.True(title.TapGuyAnimator.GetBool("Hurt"));
