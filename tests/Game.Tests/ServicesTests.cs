@@ -147,13 +147,15 @@ namespace Game.Tests
             Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
             Assert.Equal(new[] { 500, 900 }, online.Get<int[]>("levelScores").Skip(3).Take(2));
 
-            // A new start while signed in keeps both.
+            // Local progress ahead of the online one, then a new start while signed in: both keep it.
+            SaveGameData.iMaxLevelCompleted = 18;
+            SaveSystem.SaveGame();
             Restart();
             Run("wait 0.3");
-            Assert.Equal(15, SaveGameData.iMaxLevelCompleted);
+            Assert.Equal(18, SaveGameData.iMaxLevelCompleted);
             Assert.Equal(900, SaveGameData.LevelScores[4]);
             await online.FetchAsync();
-            Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
+            Assert.Equal(18, online.Get<int>("maxLevelPlayed"));
         }
 
         [Fact]
