@@ -132,14 +132,6 @@ public static class FB
             pic.Texture = new Texture2D(ArgInt(args, "width", 50), ArgInt(args, "height", 50));
             Answer(callback, pic);
         }
-        else if (method == HttpMethod.GET && parts.Count == 1 && parts[0] == "me")
-        {
-            Dictionary<string, object> me = new Dictionary<string, object>();
-            me["id"] = UserId;
-            me["name"] = Str(profile, "name");
-            me["first_name"] = Str(profile, "first_name");
-            Answer(callback, new FBResult(Json.Serialize(me)));
-        }
         else if (method == HttpMethod.GET && parts.Count == 2 && parts[0] == "me" && parts[1] == "friends")
         {
             List<object> data = new List<object>();
@@ -182,22 +174,22 @@ public static class FB
 
     public static void AppRequest(string message, OGActionType actionType, string objectId, List<object> filters = null, string[] excludeIds = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate callback = null)
     {
-        SendRequest(message, actionType, objectId, null, excludeIds, maxRecipients, data, title, callback);
+        SendRequest(message, actionType, objectId, null, data, title, callback);
     }
 
     public static void AppRequest(string message, OGActionType actionType, string objectId, string[] to, string data = "", string title = "", FacebookDelegate callback = null)
     {
-        SendRequest(message, actionType, objectId, to, null, null, data, title, callback);
+        SendRequest(message, actionType, objectId, to, data, title, callback);
     }
 
-    static void SendRequest(string message, OGActionType actionType, string objectId, string[] to, string[] excludeIds, int? maxRecipients, string data, string title, FacebookDelegate callback)
+    static void SendRequest(string message, OGActionType actionType, string objectId, string[] to, string data, string title, FacebookDelegate callback)
     {
         if (!IsLoggedIn)
         {
             Answer(callback, new FBResult(null, "Not logged in to Facebook"));
             return;
         }
-        // With "to", those friends; otherwise (the friend picker) every friend not excluded.
+        // With "to", those friends; otherwise (the friend picker) every friend.
         List<string> recipients = new List<string>();
         if (to != null && to.Length > 0)
         {
@@ -209,10 +201,8 @@ public static class FB
             foreach (Dictionary<string, object> f in Friends())
             {
                 string id = Str(f, "id");
-                if (id != null && (excludeIds == null || Array.IndexOf(excludeIds, id) < 0)) recipients.Add(id);
+                if (id != null) recipients.Add(id);
             }
-            if (maxRecipients.HasValue && recipients.Count > maxRecipients.Value)
-                recipients.RemoveRange(maxRecipients.Value, recipients.Count - maxRecipients.Value);
         }
         if (recipients.Count == 0)
         {

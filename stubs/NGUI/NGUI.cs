@@ -44,14 +44,12 @@ public class UIPanel : UIRect
 
 public class UIAtlas : MonoBehaviour { }
 public class UISpriteAnimation : MonoBehaviour { }
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIGrid : UIWidgetContainer
+public class UIGrid : MonoBehaviour
 {
     public void Reposition() { }
 }
 
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
     public float value = 1f;
 }
@@ -61,9 +59,7 @@ public class UIScrollView : MonoBehaviour
     public void ResetPosition() { }
 }
 
-public class UIButtonColor : UIWidgetContainer { }
-
-public class UIButton : UIButtonColor
+public class UIButton : MonoBehaviour
 {
     // As in NGUI, a button is enabled through its collider: a disabled one takes no tap.
     public bool isEnabled
@@ -72,9 +68,7 @@ public class UIButton : UIButtonColor
     }
 }
 
-public class UITweener : MonoBehaviour { }
-
-public class TweenAlpha : UITweener
+public class TweenAlpha : MonoBehaviour
 {
     public float value = 1f;
     public static TweenAlpha Begin(GameObject go, float duration, float alpha)
@@ -118,9 +112,7 @@ public class EventDelegate
 public class UIEventTrigger : MonoBehaviour
 {
     public List<EventDelegate> onPress = new List<EventDelegate>();
-    public List<EventDelegate> onClick = new List<EventDelegate>();
     void OnPress(bool pressed) { if (pressed) EventDelegate.Execute(onPress); }
-    void OnClick() { EventDelegate.Execute(onClick); }
 }
 
 // Passes the player's taps to an object: OnPress(true), OnPress(false), then OnClick, as NGUI's camera does

@@ -129,8 +129,6 @@ namespace Parse
             if (v is string) return JsonValue.Create((string)v);
             if (v is bool) return JsonValue.Create((bool)v);
             if (v is float || v is double) return JsonValue.Create(Convert.ToDouble(v, CultureInfo.InvariantCulture));
-            if (v is decimal) return JsonValue.Create((decimal)v);
-            if (v is Enum) return JsonValue.Create(Convert.ToInt64(v, CultureInfo.InvariantCulture));
             if (v.GetType().IsPrimitive) return JsonValue.Create(Convert.ToInt64(v, CultureInfo.InvariantCulture));
             ParseObject po = v as ParseObject;
             if (po != null)
@@ -193,34 +191,19 @@ namespace Parse
         }
 
         // Converts a stored value to the type asked for: numbers between numeric types, lists
-        // element by element (Get<IList<int>> from a stored array), dictionaries value by value.
+        // element by element (Get<IList<int>> from a stored array).
         internal static object ConvertTo(object v, Type t)
         {
             if (v == null) return t.IsValueType ? Activator.CreateInstance(t) : null;
             if (t.IsInstanceOfType(v)) return v;
-            Type nt = Nullable.GetUnderlyingType(t) ?? t;
-            if (nt.IsPrimitive || nt == typeof(decimal) || nt == typeof(string))
-                return Convert.ChangeType(v, nt, CultureInfo.InvariantCulture);
-            if (nt.IsEnum) return Enum.ToObject(nt, Convert.ToInt64(v, CultureInfo.InvariantCulture));
-            Type[] args = nt.IsGenericType ? nt.GetGenericArguments() : Type.EmptyTypes;
-            if (v is IDictionary && args.Length == 2)
+            if (t.IsPrimitive || t == typeof(string))
+                return Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
+            Type[] args = t.IsGenericType ? t.GetGenericArguments() : Type.EmptyTypes;
+            if (v is IEnumerable && args.Length == 1)
             {
-                IDictionary d = (IDictionary)Activator.CreateInstance(typeof(Dictionary<,>).MakeGenericType(typeof(string), args[1]));
-                foreach (DictionaryEntry de in (IDictionary)v) d[de.Key.ToString()] = ConvertTo(de.Value, args[1]);
-                if (nt.IsInstanceOfType(d)) return d;
-            }
-            else if (v is IEnumerable && !(v is string) && (nt.IsArray || args.Length == 1))
-            {
-                Type elem = nt.IsArray ? nt.GetElementType() : args[0];
-                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(elem));
-                foreach (object x in (IEnumerable)v) list.Add(ConvertTo(x, elem));
-                if (nt.IsArray)
-                {
-                    Array arr = Array.CreateInstance(elem, list.Count);
-                    list.CopyTo(arr, 0);
-                    return arr;
-                }
-                if (nt.IsInstanceOfType(list)) return list;
+                IList list = (IList)Activator.CreateInstance(typeof(List<>).MakeGenericType(args[0]));
+                foreach (object x in (IEnumerable)v) list.Add(ConvertTo(x, args[0]));
+                if (t.IsInstanceOfType(list)) return list;
             }
             return v; // the caller's cast reports the mismatch
         }

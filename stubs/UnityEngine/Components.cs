@@ -36,11 +36,10 @@ namespace UnityEngine
     {
         public readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
         public readonly List<string> triggers = new List<string>();
-        public string lastState;
         public bool GetBool(string name) { bool v; return bools.TryGetValue(name, out v) && v; }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void Play(string stateName) { lastState = stateName; }
+        public void Play(string stateName) { }
     }
 
     public sealed class AnimationState

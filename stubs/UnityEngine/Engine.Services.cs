@@ -6,7 +6,6 @@ using System.Text.Json;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform { OSXEditor, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
 
     public static class Application
@@ -26,7 +25,6 @@ namespace UnityEngine
         {
             get { string dir = Environment.GetEnvironmentVariable("GAME_ASSETS_DIR"); return string.IsNullOrEmpty(dir) ? AppContext.BaseDirectory : dir; }
         }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; }
         public static string loadedLevelName { get { return Engine.LoadedLevelName; } }
@@ -40,10 +38,7 @@ namespace UnityEngine
     {
         public static float timeScale = 1f;
         public static float deltaTime;
-        public static float time { get { return Engine.TimeScaled; } }
-        public static float realtimeSinceStartup { get { return Engine.TimeUnscaled; } }
         public static float timeSinceLevelLoad { get { return Engine.TimeScaled - Engine.LevelLoadTime; } }
-        public static int frameCount { get { return Engine.FrameCount; } }
     }
 
     public enum KeyCode
@@ -91,10 +86,8 @@ namespace UnityEngine
         public static int GetInt(string key) { return GetInt(key, 0); }
         public static int GetInt(string key, int defaultValue) { string v; return Values.TryGetValue(key, out v) ? int.Parse(v) : defaultValue; }
         public static void SetInt(string key, int value) { SetString(key, value.ToString()); }
-        public static string GetString(string key) { return GetString(key, ""); }
         public static string GetString(string key, string defaultValue) { string v; return Values.TryGetValue(key, out v) ? v : defaultValue; }
         public static void SetString(string key, string value) { Values[key] = value; Save(); }
-        public static void DeleteKey(string key) { Values.Remove(key); Save(); }
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void Save() { File.WriteAllText(s_File ?? Path.Combine(Application.persistentDataPath, "playerprefs.json"), JsonSerializer.Serialize(Values)); }
     }

@@ -25,7 +25,7 @@ namespace UnityEngine
         public static string LoadedLevelName = "";
         public static int LoadedLevel = -1;
         public static int FrameCount;
-        public static float TimeScaled, TimeUnscaled, LevelLoadTime;
+        public static float TimeScaled, LevelLoadTime;
         public static bool QuitRequested;
         public static readonly HashSet<KeyCode> KeysDown = new HashSet<KeyCode>();
         public static string GuiPress;
@@ -44,7 +44,7 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_Objects.ToArray()) Kill(go);
             s_Objects.Clear(); s_Coroutines.Clear(); s_Destroys.Clear(); s_SceneBuilders.Clear(); s_SceneNames.Clear(); s_Prefabs.Clear();
-            s_PendingLevel = null; LoadedLevelName = ""; LoadedLevel = -1; FrameCount = 0; TimeScaled = TimeUnscaled = LevelLoadTime = 0;
+            s_PendingLevel = null; LoadedLevelName = ""; LoadedLevel = -1; FrameCount = 0; TimeScaled = LevelLoadTime = 0;
             QuitRequested = false; KeysDown.Clear(); GuiPress = null; GuiLabels.Clear(); GuiButtons.Clear(); Errors.Clear();
             Time.timeScale = 1f; PlayerPrefs.Unload(); s_Scheduler.Clear(); SocialRecord.progress.Clear();
         }
@@ -96,7 +96,7 @@ namespace UnityEngine
         {
             FrameCount++;
             Time.deltaTime = FrameTime * Time.timeScale;
-            TimeScaled += Time.deltaTime; TimeUnscaled += FrameTime;
+            TimeScaled += Time.deltaTime;
             s_Scheduler.RunPending();
             foreach (MonoBehaviour mb in Behaviours())
                 if (!mb.m_Started && Runs(mb)) { mb.m_Started = true; Call(mb, "Start"); }
@@ -179,7 +179,7 @@ namespace UnityEngine
             {
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null) continue;
-                StopCoroutines(mb, null, null);
+                StopCoroutines(mb);
                 if (mb.m_OnEnableCalled) { mb.m_OnEnableCalled = false; Call(mb, "OnDisable"); }
             }
             foreach (Transform t in go.transform.m_Children.ToArray()) if (t.gameObject.m_ActiveSelf) Deactivate(t.gameObject);
@@ -228,7 +228,7 @@ namespace UnityEngine
             if (comp != null && !(comp is Transform))
             {
                 MonoBehaviour mb = comp as MonoBehaviour;
-                if (mb != null) { StopCoroutines(mb, null, null); if (mb.m_OnEnableCalled) { mb.m_OnEnableCalled = false; Call(mb, "OnDisable"); } if (mb.m_Awoken) Call(mb, "OnDestroy"); }
+                if (mb != null) { StopCoroutines(mb); if (mb.m_OnEnableCalled) { mb.m_OnEnableCalled = false; Call(mb, "OnDisable"); } if (mb.m_Awoken) Call(mb, "OnDestroy"); }
                 comp.m_Destroyed = true; comp.gameObject.m_Components.Remove(comp);
                 return;
             }
@@ -245,7 +245,7 @@ namespace UnityEngine
             foreach (Component c in go.m_Components)
             {
                 MonoBehaviour mb = c as MonoBehaviour;
-                if (mb != null && mb.m_Awoken && !mb.m_Destroyed) { StopCoroutines(mb, null, null); Call(mb, "OnDestroy"); }
+                if (mb != null && mb.m_Awoken && !mb.m_Destroyed) { StopCoroutines(mb); Call(mb, "OnDestroy"); }
                 c.m_Destroyed = true;
             }
             go.m_Destroyed = true;
@@ -313,18 +313,17 @@ namespace UnityEngine
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return new Coroutine { done = true };
             }
-            Coroutine co = new Coroutine { owner = owner, root = routine };
+            Coroutine co = new Coroutine { owner = owner };
             co.stack.Push(routine);
             s_Coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine, Coroutine handle)
+        static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Coroutines.ToArray())
-                if (co.owner == (object)owner && (routine == null || co.root == routine) && (handle == null || co == handle))
-                { co.done = true; s_Coroutines.Remove(co); }
+                if (co.owner == (object)owner) { co.done = true; s_Coroutines.Remove(co); }
         }
 
         static void Advance(Coroutine co)
@@ -389,7 +388,7 @@ namespace UnityEngine
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name);
-            go.m_ActiveSelf = src.m_ActiveSelf; go.tag = src.tag; go.layer = src.layer;
+            go.m_ActiveSelf = src.m_ActiveSelf; go.layer = src.layer;
             map[src] = go;
             map[src.transform] = go.transform;
             if (parent != null) { go.transform.m_Parent = parent; parent.m_Children.Add(go.transform); }
@@ -517,7 +516,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
-        internal IEnumerator root;
         internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
         internal int lastFrame;

@@ -145,7 +145,7 @@ namespace Game.Tests
             await online.FetchAsync();
             Assert.Equal(online.ObjectId, ParseUser.CurrentUser.ObjectId);
             Assert.Equal(15, online.Get<int>("maxLevelPlayed"));
-            Assert.Equal(new[] { 500, 900 }, online.Get<int[]>("levelScores").Skip(3).Take(2));
+            Assert.Equal(new[] { 500, 900 }, online.Get<IList<int>>("levelScores").Skip(3).Take(2));
 
             // Local progress ahead of the online one, then a new start while signed in: both keep it.
             SaveGameData.iMaxLevelCompleted = 18;
