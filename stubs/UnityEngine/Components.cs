@@ -65,9 +65,11 @@ namespace UnityEngine
         public bool Play(string animation) { isPlaying = true; lastPlayed = animation; m_Played = 0; return true; }
         internal void Advance(float deltaTime)
         {
-            if (!isPlaying || (m_Played += deltaTime) < this[lastPlayed].length) return;
+            if (!isPlaying) return;
+            AnimationState clip = this[lastPlayed];
+            if ((m_Played += deltaTime) < clip.length) return;
             isPlaying = false;
-            if (this[lastPlayed].endEvent != null) gameObject.SendMessage(this[lastPlayed].endEvent);
+            if (clip.endEvent != null) gameObject.SendMessage(clip.endEvent);
         }
         public void Stop() { isPlaying = false; }
         public void Stop(string name) { if (lastPlayed == name) isPlaying = false; }
