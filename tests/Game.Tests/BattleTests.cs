@@ -27,7 +27,6 @@ namespace Game.Tests
             SaveSystem.SaveGame();
             StartGame();
             EnterLevel(level, enemies);
-            Assert.Equal("Level_Dynamic", Application.loadedLevelName);
         }
 
         // Ready, set, spell, the deal, then the player's turn.

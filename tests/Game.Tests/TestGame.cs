@@ -78,6 +78,7 @@ namespace Game.Tests
             }
             Run("click Level" + level + "/LevelButton/Button");
             Run("click Intro/Play");
+            Assert.Equal("Level_Dynamic", Application.loadedLevelName);
             UnityEngine.Random.seed = level;
             Run("wait 1.5");
         }
