@@ -209,6 +209,10 @@ public class AARManager : MonoBehaviour
 		{
 			iWordScore += 1;
 		}
+		else if (SaveGameData.m_iBestWordScore == 4)
+		{
+			iWordScore += 2;
+		}
 		else if (SaveGameData.m_iBestWordScore == 5)
 		{
 			iWordScore += 3;
@@ -273,7 +277,7 @@ public class AARManager : MonoBehaviour
 		{
 			iWordScore += 22;
 		}
-		else if (SaveGameData.m_iBestWordScore > 21)  
+		else if (SaveGameData.m_iBestWordScore > 20)  
 		{
 			iWordScore += 23;
 		}

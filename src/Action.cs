@@ -42,6 +42,7 @@ public class Action
             }
 
             battleController.SetBoardSlotsVisible(false, 99);
+            bRestoreTiles = true;
         }
 
         if (info.vfx != null && info.vfxTarget != null)

@@ -520,12 +520,11 @@ public class BattleController : MonoBehaviour {
 	{
 		if (OnlyWaitOnce)
 		{
+			OnlyWaitOnce = false;
 			StartCoroutine(WaitASec());
 		}
 		else
 		{
-			OnlyWaitOnce = false;
-
 			TurnOnButton();		
 			NGUITools.SetActive(EnemyArea, false);
 		}
@@ -1749,7 +1748,7 @@ public void UpdateStateRoundActive() {
 				}
 			}
       } else {
-				if(m_RoundInfo.turnOwner.IsPlayer() == true && m_selectedTiles != null) {
+				if(m_RoundInfo.turnOwner != null && m_RoundInfo.turnOwner.IsPlayer() == true && m_selectedTiles != null) {
 				if (m_selectedTiles.Count > 0)//only when touched to select word
 				{
 					NGUITools.SetActive(EnemyArea, true);
@@ -1799,7 +1798,7 @@ public void UpdateStateRoundActive() {
 			}
 			
 			intScore += score;
-			SaveGameData.m_iTotalPoints = score;
+			SaveGameData.m_iTotalPoints += score;
 	  	}
 		
 		if ( info.wordSpecials.Contains( BoardPower.DoubleWord ) ) {
@@ -1866,7 +1865,7 @@ public void UpdateStateRoundActive() {
 				RetryCollider.enabled = true;
 				Color ArrowColor = new Color(RetryArrow.color.r, RetryArrow.color.g, RetryArrow.color.b, 255f);
 
-				Color ArrowRetryColor = new Color(237f, 174f, 69f, 255f);
+				Color ArrowRetryColor = new Color(237f / 255f, 174f / 255f, 69f / 255f, 1f);
 				RetryArrow.color = ArrowColor;
 				RetryTile.color = ArrowRetryColor;
 

@@ -48,6 +48,7 @@ public class BoardSlot : MonoBehaviour
 	{
 		m_BoardPower = BoardPower.None;
 		SetSprite("tile_space_grey");
+		SetLabel("");
 	}
 
 	public void SetSprite (string spriteName)

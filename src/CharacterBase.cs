@@ -262,12 +262,12 @@ public class CharacterBase : MonoBehaviour
 			Health += fHealthAmount;
 			Health = Mathf.Clamp( m_fHealth, 0, MaxHealth );
 			m_HealthBar.label_health.text = Health.ToString();
-		}
 
-		if ( Health <= 0 )
-		{
-			Health = 1f;
-			m_HealthBar.label_health.text = Health.ToString();
+			if ( Health <= 0 )
+			{
+				Health = 1f;
+				m_HealthBar.label_health.text = Health.ToString();
+			}
 		}
 	}
 	

@@ -16,10 +16,11 @@ public class ConfusionStatusEffect : StatusEffect
 
 		var tilePool = TileSpawner.getCmp().getTilePool();
 
-		int randomNumberOfTiles = Random.Range (minTiles, maxTiles);
+		int randomNumberOfTiles = Random.Range (minTiles, maxTiles + 1);
 		var indices = new List<int>();
+		int freeTiles = tilePool.FindAll(tile => tile.tileAnimator.GetBool("InkActive") == false).Count;
 
-		for (int i = 0; i < randomNumberOfTiles; i++)
+		for (int i = 0; i < randomNumberOfTiles && i < freeTiles; i++)
 		{
 			int randomIndex = Random.Range(0, tilePool.Count);
 			while (indices.Contains(randomIndex) || tilePool[randomIndex].tileAnimator.GetBool("InkActive") == true)

@@ -192,6 +192,7 @@ public class EnemyPanel : MonoBehaviour {
 	{
 		m_fShakeTimer = 0;
 		m_fShakeAmount = 0;
+		enemySpriteRoot.transform.localPosition = m_vHomePosition;
 
 	}
 
@@ -214,9 +215,6 @@ public class EnemyPanel : MonoBehaviour {
 					shakePos.y += m_fShakeAmount * Random.Range (-1.0f, 1.0f);
 					
 					enemySpriteRoot.transform.localPosition = shakePos;	
-				}	
-				else
-				{
 					m_fShakeSpeedTimer += m_fShakeSpeed;
 				}
 			}
@@ -281,8 +279,8 @@ public class EnemyPanel : MonoBehaviour {
 				Debug.Log ("Panel: touch found!");
 
 				UISprite touchSprite =  touchTx.gameObject.GetComponent<UISprite>();
-				UISprite burstSprite = burstTx.gameObject.GetComponent<UISprite>();
-				UISprite pencilSprite = pencilTx.gameObject.GetComponent<UISprite>();
+				UISprite burstSprite = burstTx != null ? burstTx.gameObject.GetComponent<UISprite>() : null;
+				UISprite pencilSprite = pencilTx != null ? pencilTx.gameObject.GetComponent<UISprite>() : null;
 
 				if (touchSprite != null)
 				{

@@ -363,9 +363,6 @@ public class EnemySpawned : CharacterBase {
 					{
 						transform.localPosition = v3;
 					}
-				}
-				else
-				{
 					m_fShakeSpeedTimer += m_fShakeSpeed;
 				}
 			}
@@ -574,7 +571,7 @@ public class EnemySpawned : CharacterBase {
 
                         // Roll a random value in range of the total accumulated chances in the pool
                         float fRandom = UnityEngine.Random.Range(0.0F, fTotalChance);
-                        int nSelectedScore = pool_options.Count;
+                        int nSelectedScore = pool[pool.Count - 1];
 
                         for (int i = 0; i < pool_options.Count; i++) {
                             fRandom -= pool_options[i];
@@ -614,22 +611,20 @@ public class EnemySpawned : CharacterBase {
                 }
 
                 if (!m_bDebugPaused) {
-                    // Show bubble on current team
-                    WordAttackInfo wordInfo = new WordAttackInfo();
-                    wordInfo.tiles = m_SelectedTiles;
-                    wordInfo.word = StatSystem.tilesToWord(m_SelectedTiles);
-                    wordInfo.damageTargets.Add(bc.Player);
-                    bc.OnSubmitWord(wordInfo);
-
-                    StartCoroutine(ShowWordBubble(wordInfo));
-
-
                     m_fLetterPickTimer -= Time.deltaTime;
                     if (m_fLetterPickTimer <= 0) {
                         m_fLetterPickTimer += selectLetterDelay;
 
                         if (m_aAttackWord == null ||
                             m_nSelectingTileIndex >= m_aAttackWord.tiles.Count) {
+                            // Show bubble on current team
+                            WordAttackInfo wordInfo = new WordAttackInfo();
+                            wordInfo.tiles = m_SelectedTiles;
+                            wordInfo.word = StatSystem.tilesToWord(m_SelectedTiles);
+                            wordInfo.damageTargets.Add(bc.Player);
+                            bc.OnSubmitWord(wordInfo);
+
+                            StartCoroutine(ShowWordBubble(wordInfo));
                             m_eState = EnemyState.attack;
                         }
                         else {

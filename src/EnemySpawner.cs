@@ -31,7 +31,7 @@ public class EnemySpawner : MonoBehaviour {
 				
 				//now instantiate the enemy!
 				Object prefab = Resources.Load("Prefabs/Enemies/" + enemyInfo.prefab );
-				GameObject pgo = (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity);
+				GameObject pgo = prefab != null ? (GameObject)Instantiate(prefab, Vector3.zero, Quaternion.identity) : null;
 				if(pgo != null)
 				{
 					pgo.name = enemyInfo.title;

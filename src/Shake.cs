@@ -1,5 +1,5 @@
 /*
- * Each frame rescales the object's x position by fShakeDistance and the frame time.
+ * Each frame moves the object's x position to a random point within fShakeDistance of where it started.
  */
 using UnityEngine;
 
@@ -8,17 +8,18 @@ public class Shake : MonoBehaviour {
     public float fShakeSpeed;
     public float fShakeDistance;
     public float fShaketime;
+    Vector3 vStartPosition;
 	// Use this for initialization
 	void Start () {
-	
+		vStartPosition = this.transform.position;
 	}
 	
 	// Update is called once per frame
 	void Update () {
 
-        // With x = 2, fShakeDistance = 1 and deltaTime = 0.02, x becomes 0.04, while y and z are
+        // With a start x of 2 and fShakeDistance = 1, x lands between 1 and 3, while y and z are
         // kept.
-        this.transform.position = new Vector3(this.transform.position.x * fShakeDistance * Time.deltaTime, this.transform.position.y , this.transform.position.z);
+        this.transform.position = new Vector3(vStartPosition.x + fShakeDistance * Random.Range(-1.0f, 1.0f), this.transform.position.y , this.transform.position.z);
         
 	}
 }

@@ -43,7 +43,7 @@ public class TextLerpAndDie : MonoBehaviour {
 
 			if(theLabel) {
 				theLabel.alpha = timer/lerpTime;
-				transform.localPosition = Vector3.Lerp(pointA, pointB, timer/lerpTime);
+				transform.position = Vector3.Lerp(pointA, pointB, timer/lerpTime);
 			}
 
 			if(timer > lerpTime)

@@ -304,7 +304,7 @@ public class TileSpawner : MonoBehaviour
 
 
 		List<char> list = new List<char>();
-		int maxVowels = UnityEngine.Random.Range(minVowels, this.maxVowels);
+		int maxVowels = UnityEngine.Random.Range(minVowels, this.maxVowels + 1);
 		string szWord = null;
 		int vowelCount = 0;
 		int consonantCount = 0;
@@ -356,7 +356,7 @@ public class TileSpawner : MonoBehaviour
 		}
 		while(vowelCount > maxVowels && m_RandomWordList.Count > 0);
 		
-		if(szWord != null)
+		if(szWord != null && vowelCount <= maxVowels)
 		{
 			foreach (char  ch in szWord)
 			{
@@ -367,6 +367,8 @@ public class TileSpawner : MonoBehaviour
 		else
 		{
 			Debug.Log("Random word not found!!");
+			vowelCount = 0;
+			clist = new CLetterPoolList(m_letterPool);
 		}
 		
 		maxVowels-= vowelCount;

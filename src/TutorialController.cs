@@ -251,7 +251,7 @@ public class TutorialController : MonoBehaviour
 		else if(SaveGameData.iLastLevelPlayed == iTripleWordTutorial && m_currentStep == 0)
 		{					
 			string text = "[000000]Finally, the Triple Word square! At this point, you should probably just give up.";
-			StartCoroutine(vInitialTutorial(text, "Box_T!", false, true, 0f, battleController.LetterBox[0].gameObject, true, true, true, false, false));
+			StartCoroutine(vInitialTutorial(text, "Box_TW", false, true, 0f, battleController.LetterBox[0].gameObject, true, true, true, false, false));
 		}
 		else if(SaveGameData.iLastLevelPlayed == iAllTutorial && m_currentStep == 0)
 		{					

@@ -47,6 +47,7 @@ public class WordGameDictionary
 					}
 					m_allWords.Add(currentEntry);
 				}
+				m_allWords.Sort(m_WordEntryCompare);
 			}
 			
 			DictionaryReader.Close();

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using UnityEngine;
 using Random = UnityEngine.Random;
 using ExamplePlayer;
@@ -233,17 +234,23 @@ namespace Game.Tests
             Cast(() => Enemies[0].Info.customData["summonChance"] = "100", () => Assert.Equal("Sweetie", Enemies[1].name), "baker");
             Cast(null, () => Assert.Equal(new[] { "Jiggler", "Jiggler" }, Enemies.Select(e => e.name)), "jiggler");
             Cast(() => Enemies[1].Health = 1, () => Assert.Equal(3.4, Enemies[1].Health, 3), "healer", "tentacle");
+            Assert.True(slotsShownDuringCast); // hidden while "Heal!" shows, then back
             Cast(() => Enemies[0].Health = Enemies[1].Health = 1, () => Assert.Equal(10.6 + 3.4, Enemies.Sum(e => e.Health), 3), "superfairy", "tentacle");
             Cast(() => time = Bc.fMaxTurnTime, () => Assert.Equal(time / 2, Bc.fMaxTurnTime), "clock");
             Cast(null, () => Assert.False(Hero.IsAlive), "grimreaper");
             Cast(() => Random.seed = 0, () => Assert.Matches("^[A-Y]$", Find<LetterImmunityLabel>().text), "rolodex");
             Cast(null, () => Assert.Equal(1, marked('C')), "ghost");
             Cast(null, () => Assert.Equal(3, marked('C')), "ghost_queen");
+            // With two tiles free of ink, the queen confuses those two and the game goes on.
+            Task twoFree = Task.Run(() => Cast(() => Tiles.Take(6).ToList().ForEach(t => t.vActivateInkOnTile()), () => Assert.Equal(2, marked('C')), "ghost_queen"));
+            Assert.True(twoFree.Wait(60000), "the confusion never ended");
             Cast(null, () => Assert.Equal(1, marked('I')), "octopus");
             Cast(null, () => Assert.Equal(2, marked('I')), "superoctopus");
             Cast(() => Enemies[0].Health = 1, () => Assert.Equal(Math.Min(12, 1 + lost()), Enemies[0].Health), "bat");
             Cast(null, () => Assert.Equal(2 * points(), lost()), "ghost_red");
         }
+
+        bool slotsShownDuringCast;
 
         void Cast(System.Action setUp, System.Action check, params string[] enemies)
         {
@@ -253,7 +260,12 @@ namespace Game.Tests
             CharacterBase caster = Enemies[0];
             ((EnemySpawned)caster).AttackCountDown = 0;
             Bc.StartTurnForCharacter(caster);
-            for (int i = 0; i < 150 && !caster.IsTurnComplete(); i++) Run("wait 0.1");
+            slotsShownDuringCast = false;
+            for (int i = 0; i < 150 && !caster.IsTurnComplete(); i++)
+            {
+                Run("wait 0.1");
+                slotsShownDuringCast |= Bc.bAreBoardSlotsVisible;
+            }
             check();
         }
 
@@ -314,6 +326,23 @@ namespace Game.Tests
         }
 
         [Fact]
+        public void ABestWordOfFourPointsScoresBetweenTheThreeAndFivePointRewards()
+        {
+            Enter(9, "tentacle");
+            StartRound();
+            Deal("DENXQZCA");
+            Hero.Health = 15;
+            Enemies[0].Health = 1;
+            Spell("DEN");
+            Run("click Tentacle/Enemy_Addons(Clone)/Selection");
+            Run("wait 7");
+
+            // Best word 4 scores 200 of the 3808.
+            Assert.Equal(4, SaveGameData.m_iBestWordScore);
+            Assert.Equal(3808, SaveGameData.LevelScores[9]);
+        }
+
+        [Fact]
         public void LosingCostsALifeAndOffersMoreHealthForCoins()
         {
             Enter(9, "tentacle");
@@ -353,6 +382,11 @@ namespace Game.Tests
             Run("wait 0.5");
             Assert.False(Bc.inPause || Commands.FindObject("PausePanel").activeSelf);
 
+            Assert.Equal("", Run("call BattleController.OnRestartMatch"));
+            Run("wait 1.1");
+            StartRound();
+            Assert.Same(Hero, Bc.m_RoundInfo.turnOwner);
+
             Run("click PauseButton");
             Run("click PausePanel/Restart");
             Run("wait 1.1");
@@ -388,7 +422,18 @@ namespace Game.Tests
             File.Copy(Path.Combine(assets, "Resources", "NewAIDictionary.bytes"), made, true);
             WordGameDictionary dictionary = new WordGameDictionary();
             dictionary.vLoad("TestDictionary");
+            // A file whose entries are not in hash order, as a hash table lists them, is found as well.
+            string[] unsorted = words.Take(50).Select(w => w.ToUpper()).OrderByDescending(WordGameDictionary.CWordEntry.HashString).ToArray();
+            using (BinaryWriter writer = new BinaryWriter(File.Create(made)))
+            {
+                writer.Write(WordGameDictionary.kVersion);
+                writer.Write(unsorted.Length);
+                foreach (string word in unsorted) { writer.Write(WordGameDictionary.CWordEntry.HashString(word)); writer.Write((byte)1); writer.Write(word); }
+            }
+            WordGameDictionary hashOrdered = new WordGameDictionary();
+            hashOrdered.vLoad("TestDictionary");
             File.Delete(made);
+            Assert.All(unsorted, w => Assert.True(hashOrdered.bCheckWord(w), w));
 
             Assert.All(words, w => Assert.True(dictionary.bCheckWord(w.ToUpper()), w));
             Assert.False(dictionary.bCheckWord("ZZZS"));
