@@ -217,10 +217,11 @@ public class FacebookRemote : MonoBehaviour
     //========================
     public void SetupFacebookSettings()
     {
-        // When logged in, only the login button is hidden; the log-out button is left as it is.
+        // When logged in, the login button is hidden and the log-out button shown.
         if (FB.IsLoggedIn)
         {
             NGUITools.SetActive(SettingsFacebookLogin, false);
+            NGUITools.SetActive(SettingsFacebookLogOut, true);
         }
         else
         {
@@ -408,10 +409,9 @@ public class FacebookRemote : MonoBehaviour
     /// </summary>
     public void LoginClickedUniversal(FacebookDelegate callWhenDone)
     {
-        loggingIn = true;
-
         if (!FB.IsLoggedIn)
         {
+            loggingIn = true;
             NGUITools.SetActive(BlockEverythingCollider, true);
             WordGameSocial.InitiateFacebookLogin(callWhenDone);
         }

@@ -792,12 +792,12 @@ public class FrontEndUI : MonoBehaviour
             {
                 NGUITools.SetActive(World4UnlockButton, true);
                 SetupUnlockScreen();
-                InMap = false;
-                inUnlockWorld = true;
 
 
                 if (SaveGameData.iLastLevelPlayed == 60)
                 {
+                    InMap = false;
+                    inUnlockWorld = true;
                     NGUITools.SetActive(UnlockScreen, true);
                     sfxPlayer.PlayNamedSound("Popup", volume: 0.8f);
                 }
@@ -810,11 +810,11 @@ public class FrontEndUI : MonoBehaviour
             {
                 NGUITools.SetActive(World5UnlockButton, true);
                 SetupUnlockScreen();
-                InMap = false;
-                inUnlockWorld = true;
 
                 if (SaveGameData.iLastLevelPlayed == 80)
                 {
+                    InMap = false;
+                    inUnlockWorld = true;
                     NGUITools.SetActive(UnlockScreen, true);
                     sfxPlayer.PlayNamedSound("Popup", volume: 0.8f);
                 }
@@ -827,11 +827,11 @@ public class FrontEndUI : MonoBehaviour
             {
                 NGUITools.SetActive(World6UnlockButton, true);
                 SetupUnlockScreen();
-                InMap = false;
-                inUnlockWorld = true;
 
                 if (SaveGameData.iLastLevelPlayed == 100)
                 {
+                    InMap = false;
+                    inUnlockWorld = true;
                     NGUITools.SetActive(UnlockScreen, true);
                     sfxPlayer.PlayNamedSound("Popup", volume: 0.8f);
                 }
@@ -955,6 +955,7 @@ public class FrontEndUI : MonoBehaviour
         NGUITools.SetActive(World5Lock, false);
         NGUITools.SetActive(World6UnlockButton, false);
         NGUITools.SetActive(World6Lock, false);
+        CheckWorldUnlock();
 
         string strStarUnlock = "Well well! You've collected enough stars to unlock the next batch of levels. Don't get cocky. My newest creations are the toughest yet!";
         string strKeyUnlock = "You had THREE KEYS to unlock the next world?! And you got these keys from 'friends?' Well aren't you just a social butterfly!";
@@ -1044,7 +1045,8 @@ public class FrontEndUI : MonoBehaviour
         {
             iStarsNeeded = 0;
         }
-        l_Congrats.text = strStars + iStarsNeeded + strStars1;
+        if (SaveGameData.m_nMaxWorldUnlocked <= 7)
+            l_Congrats.text = strStars + iStarsNeeded + strStars1;
 
 
         l_Congrats_Button.text = "OK";
@@ -1102,6 +1104,7 @@ public class FrontEndUI : MonoBehaviour
     {
         inOutOfLivesInfo = false;
         inCoinCongratsInfo = false;
+        inHeroCongrats = false;
 		
         RefreshLevelButtons();
         SaveSystem.SaveGame();
@@ -1337,6 +1340,8 @@ public class FrontEndUI : MonoBehaviour
 
             Unibiller.DebitBalance("coins", PersistentData.iBuySmartEraserPrice);
             Coinscript.RefreshCoinsDisplay();
+            inHeroCongrats = true;
+            inStore = false;
 
             NGUITools.SetActive(CongratsScreen, true);
             l_Congrats.text = "What!!! You unlocked a new Hero? That's it, I'm turning somebody into a frog. Also, remember you can SWITCH heros in the store.";

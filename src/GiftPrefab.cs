@@ -72,7 +72,7 @@ public class GiftPrefab : MonoBehaviour
 	public void AcceptKey()
 	{
         //Give ourselves a key
-        if (SaveGameData.m_nKeys < 4)
+        if (SaveGameData.m_nKeys < 3)
 			SaveGameData.m_nKeys++;
 		SaveSystem.SaveGame();
 

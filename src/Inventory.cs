@@ -213,6 +213,8 @@ public static class Inventory
 		bw.Write(m_nCoinCount);
 		int iDayOfYear = DateTime.Now.DayOfYear;
 		int iYear = DateTime.Now.Year;
+		if(m_nLastPlayedYear < iYear || m_nLastPlayedDayOfYear < iDayOfYear)
+			m_LootSpawnCount = 0;
 		bw.Write(iYear);
 		bw.Write(iDayOfYear);
 		bw.Write(m_LootSpawnCount);
@@ -240,6 +242,7 @@ public static class Inventory
 	{
 		//when loading, reset the inv
 		vReset();
+		m_allItems.Clear();
 
 	    int nCount = br.ReadInt32 ();
 		m_nCoinCount = br.ReadInt32();

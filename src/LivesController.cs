@@ -38,7 +38,7 @@ public static class LivesController
             }
             else if (lTimeDelta > GetLifeIntervalInSystemTicks())
             {
-                int nLivesEarned = (int)Mathf.Floor(lTimeDelta / GetLifeIntervalInSystemTicks());
+                int nLivesEarned = (int)Mathf.Floor(lTimeDelta / GetLifeIntervalInSystemTicks()) + 1;
                 AddMultipleLives(nLivesEarned, true);
             }
             else
@@ -89,7 +89,7 @@ public static class LivesController
         }
         else if (bAffectsClock)
         {
-            PersistentData.m_LifeTimeStamp = DateTime.Now.ToFileTime();
+            PersistentData.m_LifeTimeStamp += nLives * GetLifeIntervalInSystemTicks();
         }
         
         Debug.Log ("LivesController::AddMultipleLives - " + nLives);

@@ -236,14 +236,12 @@ public class MenuController : MonoBehaviour {
 		
 		if (m_currentPage != null)
 		{		
+			MenuBase page = m_currentPage;
 			m_currentPage.BeginMenuPage();
 			
 			m_currentPage.OnGUI();
 			
-			if (m_currentPage != null)
-			{
-				m_currentPage.EndMenuPage();
-			}
+			page.EndMenuPage();
 		}
 	}
 	

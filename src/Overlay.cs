@@ -96,6 +96,7 @@ public class Overlay : MonoBehaviour
 	public void vSetTargetScreenFade(float fTargetFade, float fFadeTime)
 	{
 		m_fScreenFadeTime = fFadeTime;
+		m_fScreenFadeTimer = 0.0f;
 		
 		if (fFadeTime > 0.0f)
 		{

@@ -55,17 +55,26 @@ public static class SaveSystem
 			FileStream fin = new FileStream(sAppFile, FileMode.Open); 
 			
 			BinaryReader reader = new BinaryReader(fin);
-			int nVersion = reader.ReadInt32();
-		
-			if(nVersion == 11)
-			{	
-				PersistentData.Load(reader, nVersion);
-				
-				Debug.Log ("Game loaded properly.");
-			}
+			try
+			{
+				int nVersion = reader.ReadInt32();
 			
-			reader.Close();
-			fin.Close();
+				if(nVersion == 11)
+				{	
+					PersistentData.Load(reader, nVersion);
+					
+					Debug.Log ("Game loaded properly.");
+				}
+			}
+			catch (EndOfStreamException)
+			{
+				Debug.Log("vLoadGame:: Save file is cut short: " + sAppFile);
+			}
+			finally
+			{
+				reader.Close();
+				fin.Close();
+			}
 		}
 		else
 		{

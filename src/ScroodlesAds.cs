@@ -329,6 +329,8 @@ public class ScroodlesAds : MonoBehaviour
 				// Then we stop waiting and pause our ad attempt.
 				string zoneName = (string.IsNullOrEmpty(zoneID)) ? "the default ad placement zone" : zoneID;
 				Debug.LogWarning(string.Format("The process of showing ads on load for {0} has timed out. Ad was not shown.", zoneName));
+				Unibiller.DebitBalance("coins", iCoinAmount);
+				SaveSystem.SaveGame();
 				Application.LoadLevel(PersistentData.szPostAdLevel);
 				yield break;
 			}
@@ -359,8 +361,8 @@ public class ScroodlesAds : MonoBehaviour
 
             }
 		};
-		// A null placement makes Unity Ads use its default zone.
-		Advertisement.Show(null, _so);
+		// An empty zoneID makes Unity Ads use its default zone.
+		Advertisement.Show(zoneID, _so);
 
 		NGUITools.SetActive(LoadScreen.gameObject, true);
         

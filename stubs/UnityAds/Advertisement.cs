@@ -30,7 +30,7 @@ namespace UnityEngine.Advertisements
         // The ad "plays" at once: the callback hears Finished.
         public static void Show(string zoneId = null, ShowOptions options = null)
         {
-            UnityEngine.Debug.Log("Unity Ads: showing an ad" + (zoneId == null ? "" : " in zone " + zoneId));
+            UnityEngine.Debug.Log("Unity Ads: showing an ad" + (string.IsNullOrEmpty(zoneId) ? "" : " in zone " + zoneId));
             if (options != null && options.resultCallback != null) options.resultCallback(ShowResult.Finished);
         }
     }

@@ -166,6 +166,13 @@ namespace Game.Tests
             Assert.Equal(3, SaveGameData.iLives);
             Assert.Equal(0, Coins());
             Assert.Contains("Congrats/Title: YOU GOT LIVES", Run("show"));
+
+            // Fifty minutes after the last life went: two lives back, ten minutes to the next.
+            SaveGameData.iLives = 0;
+            PersistentData.m_LifeTimeStamp = DateTime.Now.AddMinutes(-50).ToFileTime();
+            Run("wait 0.1");
+            Assert.Equal(2, SaveGameData.iLives);
+            Assert.Matches("Lives/Timer: (09:5[0-9]|10:00)", Run("show"));
         }
 
         [Fact]
@@ -308,7 +315,9 @@ namespace Game.Tests
                 Assert.Contains("gui button: [New Game]", Run("show"));
             }
             Run("gui New Game");
-            Run("wait 2.5");
+            Run("wait 1.8");
+            Assert.Empty(Engine.Errors); // the screen still fades out for 2 seconds
+            Run("wait 0.7");
             Assert.Contains(Engine.Errors, e => e.StartsWith("Level 'Example' (-1) couldn't be loaded"));
             Assert.Equal("NewFrontEnd", Application.loadedLevelName);
         }

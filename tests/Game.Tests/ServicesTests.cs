@@ -279,6 +279,26 @@ namespace Game.Tests
             Run("wait 0.1");
             Assert.Equal(50 + offer, Coins());
             Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+
+            // No ad gets ready in time: the coins offered are taken back.
+            Run("load Ad");
+            Run("wait 1.5");
+            typeof(UnityEngine.Advertisements.Advertisement).GetProperty("isInitialized").SetValue(null, false);
+            Run("click Yes");
+            Run("wait 8");
+            Assert.Equal(50 + offer, Coins());
+            Assert.Equal("NewFrontEnd", Application.loadedLevelName);
+        }
+
+        [Fact]
+        public void AKeyGiftKeepsTheKeysAtThree()
+        {
+            OpenMap(true);
+            SaveGameData.m_nKeys = 3;
+            Run("click HUD/Mail");
+            Run("click KeyGift(Clone)/Button");
+            Run("wait 0.2");
+            Assert.Equal(3, SaveGameData.m_nKeys);
         }
 
         [Fact]
