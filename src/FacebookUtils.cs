@@ -1,4 +1,4 @@
-// The game's own Facebook helper (missing from the first commit): Graph API picture paths and profile parsing.
+// The game's own Facebook helper: Graph API picture paths and profile parsing.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

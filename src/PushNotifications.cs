@@ -1,4 +1,4 @@
-// The game's own push-notification helper (missing from the first commit): ties this device's Parse installation to the current Parse user.
+// The game's own push-notification helper: ties this device's Parse installation to the current Parse user.
 using Parse;
 
 public static class PushNotifications
