@@ -33,7 +33,7 @@ public static class SaveSystem
 		BinaryWriter binWriter = new BinaryWriter(memStream);
 		
 		// Write Version information
-		binWriter.Write(11);
+		binWriter.Write(CSaveFileHeader.m_nVersion);
 		
 		PersistentData.Save(binWriter);
 		
@@ -59,7 +59,7 @@ public static class SaveSystem
 			{
 				int nVersion = reader.ReadInt32();
 			
-				if(nVersion == 11)
+				if(nVersion == CSaveFileHeader.m_nVersion)
 				{	
 					PersistentData.Load(reader, nVersion);
 					
