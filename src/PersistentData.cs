@@ -474,13 +474,13 @@ public static class PersistentData {
 		SaveGameData.m_nPowerDrainUsed = br.ReadInt32();
 
 
-		int num = br.ReadInt32 ();
-		SaveGameData.LevelScores.Capacity = num;
-		if(num > 256)
+		int nNumLevels = br.ReadInt32 ();
+		SaveGameData.LevelScores.Capacity = nNumLevels;
+		if(nNumLevels > 256)
 		{
-			UnityEngine.Debug.LogWarning("LoadGame: Number of levels to be read is " + num + " which is incorrect!");
+			UnityEngine.Debug.LogWarning("LoadGame: Number of levels to be read is " + nNumLevels + " which is incorrect!");
 		}
-		for( int i=0; i<num; i++)
+		for( int i=0; i<nNumLevels; i++)
 		{
 		    SaveGameData.LevelScores[i] = br.ReadInt32 ();
 			if(SaveGameData.LevelScores[i] > 100000)
