@@ -62,7 +62,7 @@ public class MailScreen : MonoBehaviour
         ArrayList all_children = new ArrayList();
 
         // i holds the child count, read once; j walks from 0 to i-1.
-        for (int i = (int)myGrid.transform.childCount, j = 0; j < i; j++)
+        for (int i = myGrid.transform.childCount, j = 0; j < i; j++)
         {
             all_children.Add(myGrid.transform.GetChild(j).gameObject);
         }
@@ -108,7 +108,7 @@ public class MailScreen : MonoBehaviour
                     {
                         // The sender comes from the nested "from" object. If it is missing, the
                         // row keeps no name and SetRequestInfo is never called.
-                        JSON inner_data_copy = ((request as WyrmTale.JSON)["from"] as WyrmTale.JSON);
+                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
 
                         if (inner_data_copy != null)
                         {
@@ -131,7 +131,7 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = ((request as WyrmTale.JSON)["from"] as WyrmTale.JSON);
+                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
 
                         if (inner_data_copy != null)
                         {
@@ -154,7 +154,7 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = ((request as WyrmTale.JSON)["from"] as WyrmTale.JSON);
+                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
 
                         if (inner_data_copy != null)
                         {
@@ -177,7 +177,7 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = ((request as WyrmTale.JSON)["from"] as WyrmTale.JSON);
+                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
 
                         if (inner_data_copy != null)
                         {
