@@ -108,11 +108,11 @@ public class MailScreen : MonoBehaviour
                     {
                         // The sender comes from the nested "from" object. If it is missing, the
                         // row keeps no name and SetRequestInfo is never called.
-                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
+                        JSON fromInfo = (request["from"] as WyrmTale.JSON);
 
-                        if (inner_data_copy != null)
+                        if (fromInfo != null)
                         {
-                            gift.fbName.text = inner_data_copy["name"] as string;
+                            gift.fbName.text = fromInfo["name"] as string;
                             gift.SetRequestInfo(request);             //Set its request ID so we can figure out who to send the life to and delete later.
                         }
                     }
@@ -131,11 +131,11 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
+                        JSON fromInfo = (request["from"] as WyrmTale.JSON);
 
-                        if (inner_data_copy != null)
+                        if (fromInfo != null)
                         {
-                            gift.fbName.text = inner_data_copy["name"] as string;
+                            gift.fbName.text = fromInfo["name"] as string;
                             gift.SetRequestInfo(request);             //Set its request ID so we can figure out who to send the life to and delete later.
                         }
                     }
@@ -154,11 +154,11 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
+                        JSON fromInfo = (request["from"] as WyrmTale.JSON);
 
-                        if (inner_data_copy != null)
+                        if (fromInfo != null)
                         {
-                            gift.fbName.text = inner_data_copy["name"] as string;
+                            gift.fbName.text = fromInfo["name"] as string;
                             gift.SetRequestInfo(request);             //Set its request ID so we can figure out who to send the life to and delete later.
                         }
                     }
@@ -177,11 +177,11 @@ public class MailScreen : MonoBehaviour
                     GiftPrefab gift = newRequestMail.GetComponent<GiftPrefab>();
                     if (gift)
                     {
-                        JSON inner_data_copy = (request["from"] as WyrmTale.JSON);
+                        JSON fromInfo = (request["from"] as WyrmTale.JSON);
 
-                        if (inner_data_copy != null)
+                        if (fromInfo != null)
                         {
-                            gift.fbName.text = inner_data_copy["name"] as string;
+                            gift.fbName.text = fromInfo["name"] as string;
                             gift.SetRequestInfo(request);             //Set its request ID so we can figure out who to send the life to and delete later.
                         }
                     }
