@@ -101,7 +101,7 @@ public class ParseUtils {
 
 		// levelScores is indexed from zero while level here counts from one, so level 3 writes
 		// index 2.
-		IList<int> scores = (IList<int>)WordGameSocial.myProfile.data.Get<IList<int>>( "levelScores" );
+		IList<int> scores = WordGameSocial.myProfile.data.Get<IList<int>>( "levelScores" );
 		// When the online array is missing or too short, it is rebuilt from the first level local
 		// scores; e.g. level 3 with only 2 online entries copies local scores 0 to 2, then
 		// overwrites index 2.
