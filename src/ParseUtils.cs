@@ -45,8 +45,7 @@ public class ParseUtils {
 			.Limit( 1000 );
 
 		query.FindAsync().ContinueWith( t => {
-			IEnumerable<ParseObject> results = t.Result;
-			return results;
+			return t.Result;
 		});
 
 		return null;
@@ -184,8 +183,7 @@ public class ParseUtils {
         else
         {
             Debug.Log("ParseUtils: CreateAnonymousUser: Logged in with session token!");
-            ParseUser u = task.Result;
-			ParseUtils.sessionToken = u.GetSessionToken();
+			ParseUtils.sessionToken = task.Result.GetSessionToken();
             // I'm doing this just to make sure the save system is online and that the user is created before the Win level method is called
 			WordGameSocial.SaveGameOnline();
 			PushNotifications.UpdateInstallation();
