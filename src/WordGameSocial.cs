@@ -307,7 +307,7 @@ public class WordGameSocial
 				int count = 0;
 				foreach (var obj in t.Result)
 				{
-					ParseUser user = (ParseUser)obj;
+					ParseUser user = obj;
 
 					if (user.ContainsKey( "facebookId" )) {
 						string facebookId = user.Get<string>("facebookId");
