@@ -168,12 +168,12 @@ public class WordGameSocial
 		Debug.Log( "[High Scores] WordGameSocial::GetTopScores iterating friend profiles." );
 		foreach (var profile in myFriendProfiles.Values) {
 			if (profile.data != null && profile.data.ContainsKey("levelScores")) {
-				IList<int> scs = profile.data.Get<IList<int>>("levelScores");
+				IList<int> levelScores = profile.data.Get<IList<int>>("levelScores");
 				// Zero means no score, so unplayed levels are left out.
-				if (scs!=null && scs.Count > level && scs[level] > 0) {
+				if (levelScores!=null && levelScores.Count > level && levelScores[level] > 0) {
 					TopScoreInfo scoreDesc;
 					scoreDesc.profile = profile;
-					scoreDesc.score = scs[level];
+					scoreDesc.score = levelScores[level];
 					scoreDesc.level = level;
 					scores.Add(scoreDesc);
 				}
@@ -183,11 +183,11 @@ public class WordGameSocial
 		Debug.Log( "[High Scores] WordGameSocial::GetTopScores checking own profile." );
 		//My own score:
 		if (myProfile.data.ContainsKey("levelScores")) {
-			IList<int> scs = myProfile.data.Get<IList<int>>("levelScores");
-			if (scs!=null && scs.Count > level && scs[level] > 0) {
+			IList<int> levelScores = myProfile.data.Get<IList<int>>("levelScores");
+			if (levelScores!=null && levelScores.Count > level && levelScores[level] > 0) {
 				TopScoreInfo scoreDesc;
 				scoreDesc.profile = myProfile;
-				scoreDesc.score = scs[level];
+				scoreDesc.score = levelScores[level];
 				scoreDesc.level = level;
 				scores.Add(scoreDesc);
 			}
@@ -221,15 +221,15 @@ public class WordGameSocial
 			var json = new WyrmTale.JSON();
 			json.serialized = result.Text;
 
-			var its = json.ToArray<WyrmTale.JSON>("data");
-			facebookMail = its;
+			var requests = json.ToArray<WyrmTale.JSON>("data");
+			facebookMail = requests;
 
-			Debug.Log("There are "+its.Length+" requests in your queue.");
+			Debug.Log("There are "+requests.Length+" requests in your queue.");
 
 			// Every counter in the scene is updated, not just the first one found.
 			var mailCounters = GameObject.FindObjectsOfType( typeof(ShowFacebookMailCount) );
 			foreach (var counter in mailCounters)
-				(counter as ShowFacebookMailCount).SetMailCount(its.Length);
+				(counter as ShowFacebookMailCount).SetMailCount(requests.Length);
 		}
 	}
 
