@@ -18,8 +18,6 @@ using System.Threading.Tasks;
 using Facebook;
 using Facebook.MiniJSON;
 
-using FacebookResult = Facebook.FacebookDelegate;
-
 using Parse;
 
 public class WordGameSocial
@@ -255,7 +253,7 @@ public class WordGameSocial
 			GetMail();
 	}
 
-	public static void GetListOfFriendsWithApp(string myId, FacebookResult apiCallback) {
+	public static void GetListOfFriendsWithApp(string myId, FacebookDelegate apiCallback) {
 		// The Graph API v2 friends edge returns only friends who also use the app.
 		FB.API( "v2.1/me/friends?fields=id,first_name", HttpMethod.GET, apiCallback );
 	}
@@ -329,8 +327,8 @@ public class WordGameSocial
 	/// <summary>
 	/// Stored for FBLoginCallback, and a new login request replaces it.
 	/// </summary>
-	static FacebookResult followUpCall = null;
-	public static void InitiateFacebookLogin(FacebookResult callWhenDone) {
+	static FacebookDelegate followUpCall = null;
+	public static void InitiateFacebookLogin(FacebookDelegate callWhenDone) {
 		followUpCall = callWhenDone;
 
 		FB.Login("public_profile, email, user_friends", FBLoginCallback );
