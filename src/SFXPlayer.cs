@@ -194,7 +194,7 @@ public class SFXPlayer : MonoBehaviour
 	
 		tempAudio.transform.position = transform.position;
 	
-		var audioSource = tempAudio.AddComponent<AudioSource>() as AudioSource; // add an audio source
+		var audioSource = tempAudio.AddComponent<AudioSource>(); // add an audio source
 	
 		audioSource.clip = clip; // define the clip
 		
