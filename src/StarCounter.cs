@@ -21,16 +21,16 @@ public class StarCounter : MonoBehaviour {
 	public int CountStars()
 	{
 		int starcount = 0;
-		int levelscoresCount = 0;
+		int nLevel = 0;
 
 		foreach (int levelscore in SaveGameData.LevelScores)
 		{
 			if (levelscore >= 0)
 			{
-				int stars = AARManager.StarsForScore(levelscore, levelscoresCount);
+				int stars = AARManager.StarsForScore(levelscore, nLevel);
 				starcount += stars;
 			}
-			levelscoresCount++;
+			nLevel++;
 		}
 
 		SaveGameData.m_nStarsEarned = starcount;
