@@ -218,16 +218,16 @@ public class LevelIntro : MonoBehaviour
             BestScoreString.text = waveScore.ToString("n0");
         }
 
-		LevelButton names = ButtonObj.gameObject.GetComponent<LevelButton>();
-		if( names == null ){
-			names =	ButtonObj.transform.parent.gameObject.GetComponent<LevelButton>();
+		LevelButton levelButton = ButtonObj.gameObject.GetComponent<LevelButton>();
+		if( levelButton == null ){
+			levelButton =	ButtonObj.transform.parent.gameObject.GetComponent<LevelButton>();
 		}
-        if ( !names ){
+        if ( !levelButton ){
 			Debug.Log("[High Scores] Couldn't locate level button. Aborting stars.");
 			return;
 		}
 
-        if (names.iStars == 1)
+        if (levelButton.iStars == 1)
         {
             NGUITools.SetActive(s_EmptyStar1.gameObject, false);
             NGUITools.SetActive(s_EmptyStar2.gameObject, true);
@@ -236,7 +236,7 @@ public class LevelIntro : MonoBehaviour
             NGUITools.SetActive(s_FullStar2.gameObject, false);
             NGUITools.SetActive(s_FullStar3.gameObject, false);
         }
-        else if (names.iStars == 2)
+        else if (levelButton.iStars == 2)
         {
             NGUITools.SetActive(s_EmptyStar1.gameObject, false);
             NGUITools.SetActive(s_EmptyStar2.gameObject, false);
@@ -245,7 +245,7 @@ public class LevelIntro : MonoBehaviour
             NGUITools.SetActive(s_FullStar2.gameObject, true);
             NGUITools.SetActive(s_FullStar3.gameObject, false);
         }
-        else if (names.iStars == 3)
+        else if (levelButton.iStars == 3)
         {
             NGUITools.SetActive(s_EmptyStar1.gameObject, false);
             NGUITools.SetActive(s_EmptyStar2.gameObject, false);
