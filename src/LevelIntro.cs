@@ -160,7 +160,7 @@ public class LevelIntro : MonoBehaviour
                 sprite_IntroEnemy2.spriteName = GetEnemyTexture(lvlInfo.waves[0].enemies[0].name);
 
                 // show the coin bonus
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_2, true); NGUITools.SetActive(newScroodleLabel_1, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_2, true); NGUITools.SetActive(newScroodleLabel_1, true); }
             }
             else if (lvlInfo.waves[0].enemies.Count == 2)
             {
@@ -171,8 +171,8 @@ public class LevelIntro : MonoBehaviour
                 sprite_IntroEnemy5.spriteName = GetEnemyTexture(lvlInfo.waves[0].enemies[1].name);
 
                 // show the coin bonus
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_4, true); NGUITools.SetActive(newScroodleLabel_2a, true); }
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[1].name, false) == false) { NGUITools.SetActive(coinBonus_5, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_4, true); NGUITools.SetActive(newScroodleLabel_2a, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[1].name, false) == false) { NGUITools.SetActive(coinBonus_5, true); }
             }
             else if (lvlInfo.waves[0].enemies.Count == 3)
             {
@@ -185,9 +185,9 @@ public class LevelIntro : MonoBehaviour
                 sprite_IntroEnemy3.spriteName = GetEnemyTexture(lvlInfo.waves[0].enemies[2].name);
 
                 // show the coin bonus
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_1, true); NGUITools.SetActive(newScroodleLabel_3a, true); }
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[1].name, false) == false) { NGUITools.SetActive(coinBonus_2, true); }
-                if (IsEnemyNew(lvlInfo.waves[0].enemies[2].name, false) == false) { NGUITools.SetActive(coinBonus_3, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[0].name, false) == false) { NGUITools.SetActive(coinBonus_1, true); NGUITools.SetActive(newScroodleLabel_3a, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[1].name, false) == false) { NGUITools.SetActive(coinBonus_2, true); }
+                if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[2].name, false) == false) { NGUITools.SetActive(coinBonus_3, true); }
             }
         }
         else
@@ -258,7 +258,7 @@ public class LevelIntro : MonoBehaviour
 
     // ------------------------------------------------
     // ------------------------------------------------
-    public bool IsEnemyNew(string EnemyName, bool bMakeNoLongerNew)
+    public bool IsEnemyPreviewed(string EnemyName, bool bMakeNoLongerNew)
     {
         if (EnemyName == "slug")
         {
@@ -512,7 +512,7 @@ public class LevelIntro : MonoBehaviour
         frontEnd.InLevelIntro = false;
 
         // add the coins!
-        if (IsEnemyNew(lvlInfo.waves[0].enemies[0].name, true) == false)
+        if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[0].name, true) == false)
         {
             NGUITools.SetActive(coinBonus_1, false);
             NGUITools.SetActive(coinBonus_4, false);
@@ -545,7 +545,7 @@ public class LevelIntro : MonoBehaviour
         // add the coins!
         if(lvlInfo.waves[0].enemies.Count > 1)
         { 
-            if (IsEnemyNew(lvlInfo.waves[0].enemies[1].name, true) == false)
+            if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[1].name, true) == false)
             {
                 NGUITools.SetActive(coinBonus_2, false);
                 NGUITools.SetActive(coinBonus_5, false);
@@ -565,7 +565,7 @@ public class LevelIntro : MonoBehaviour
         }
         else // only 1 enemy, so that's it
         {
-            if (IsEnemyNew(lvlInfo.waves[0].enemies[0].name, true) == false)
+            if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[0].name, true) == false)
             {
                 NGUITools.SetActive(coinBonus_2, false);
                 TurnOffScroodleTapMeLabels();
@@ -585,7 +585,7 @@ public class LevelIntro : MonoBehaviour
         frontEnd.InLevelIntro = false;
 
         // add the coins!
-        if (IsEnemyNew(lvlInfo.waves[0].enemies[2].name, true) == false)
+        if (IsEnemyPreviewed(lvlInfo.waves[0].enemies[2].name, true) == false)
         {
             NGUITools.SetActive(coinBonus_3, false);
             TurnOffScroodleTapMeLabels();
