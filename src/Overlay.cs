@@ -153,10 +153,10 @@ public class Overlay : MonoBehaviour
 	
 	private void displayDebugMessages()
 	{
-		float ux = (Screen.width - Screen.width*0.35f);
-		float uv = 20;
-		const float uaa = 20;
-		Rect labelPosition = new Rect(ux, uv, Screen.width, 20);
+		float startX = (Screen.width - Screen.width*0.35f);
+		float startY = 20;
+		const float lineHeight = 20;
+		Rect labelPosition = new Rect(startX, startY, Screen.width, 20);
 		Color oldColor = GUI.color;
 		GUI.color = new Color(0.0f, 0.0f, 0.0f);
 		ArrayList expiredMessages = new ArrayList();
@@ -170,7 +170,7 @@ public class Overlay : MonoBehaviour
 				labelPosition.y = 20;
 			}
 			GUI.Label (labelPosition, aMessage.m_szText);
-			labelPosition.y += uaa;
+			labelPosition.y += lineHeight;
 			aMessage.m_fDisplayTime -= Time.deltaTime;
 			if (aMessage.m_fDisplayTime <= 0.0f){
 				expiredMessages.Add(aMessage);
