@@ -167,7 +167,7 @@ public class Overlay : MonoBehaviour
 			{
 				column = 0;
 				labelPosition.x += 150;
-				labelPosition.y = 20;
+				labelPosition.y = startY;
 			}
 			GUI.Label (labelPosition, aMessage.m_szText);
 			labelPosition.y += lineHeight;
