@@ -569,7 +569,7 @@ public class BattleController : MonoBehaviour {
 		var newLocalPosition = new Vector3( 0.0f, 0.0f, 0.0f );
 		float delay = 0.17f;
 
-		if((Object)m_BattleInfo.board != null) {
+		if(m_BattleInfo.board != null) {
 			newLocalPosition = m_BattleInfo.board.Slots[m_selectedTiles.Count - 1].transform.position;
 	
 			newLocalPosition = TileSpawner.getGameObject().transform.InverseTransformPoint(newLocalPosition);
@@ -593,7 +593,7 @@ public class BattleController : MonoBehaviour {
 				sfxPlayer.PlayNamedSound("Piano_8", 1.0f);
 			}
 			
-			if (m_bonusActive && (Object)tile.BonusSprite != null)
+			if (m_bonusActive && tile.BonusSprite != null)
 			{
 				NGUITools.SetActive(tile.BonusSprite.gameObject, true);
 			}
@@ -635,7 +635,7 @@ public class BattleController : MonoBehaviour {
 		{
 			tile.vSetTileColor("tile_standard");		
 		}
-		if ((Object)tile.BonusSprite != null)
+		if (tile.BonusSprite != null)
 		{
 			NGUITools.SetActive(tile.BonusSprite.gameObject, false);
 		}
@@ -662,7 +662,7 @@ public class BattleController : MonoBehaviour {
 			NGUITools.SetActive(tile.sparkleBack, false);
 
 		}
-		if ((Object)tile.BonusSprite != null)
+		if (tile.BonusSprite != null)
 		{
 			NGUITools.SetActive(tile.BonusSprite.gameObject, false);
 		}
@@ -689,7 +689,7 @@ public class BattleController : MonoBehaviour {
 					}
 			}
 		}
-		if((Object)this.Board) {
+		if(this.Board) {
 			int wordMultiplier = 1;
 			var slots = this.Board.Slots;
 
@@ -788,7 +788,7 @@ public class BattleController : MonoBehaviour {
 
 					foreach ( Tile t in m_selectedTiles ) 
 					{
-						if (m_bonusActive && (Object)t.BonusSprite != null)
+						if (m_bonusActive && t.BonusSprite != null)
 						{
 							NGUITools.SetActive(t.BonusSprite.gameObject, true);
 						}
@@ -814,7 +814,7 @@ public class BattleController : MonoBehaviour {
 					}
 					foreach ( Tile t in m_selectedTiles ) 
 					{
-						if ((Object)t.BonusSprite != null)
+						if (t.BonusSprite != null)
 						{
 							NGUITools.SetActive(t.BonusSprite.gameObject, false);
 						}
@@ -834,7 +834,7 @@ public class BattleController : MonoBehaviour {
 				}
 				foreach ( Tile t in m_selectedTiles ) 
 				{
-					if ((Object)t.BonusSprite != null)
+					if (t.BonusSprite != null)
 					{
 						NGUITools.SetActive(t.BonusSprite.gameObject, false);
 					}
@@ -852,7 +852,7 @@ public class BattleController : MonoBehaviour {
 				NGUITools.SetActive(t.sparkleBack, false);
 				if(t.powerUpInfo == null) {
 					t.vSetTileColor("tile_standard"); // Make sure we don't highlight the tile if it has a power-up on it.
-					if ((Object)t.BonusSprite != null)
+					if (t.BonusSprite != null)
 					{
 						NGUITools.SetActive(t.BonusSprite.gameObject, false);
 					}
@@ -998,7 +998,7 @@ public class BattleController : MonoBehaviour {
 		TileSpawner.getCmp().vGenerateTilePool(m_BattleInfo.board.Slots.Count);
 		ResetSelection();
 
-		((PowerUp)m_powerupController).vStartGeneratingPowerups();
+		m_powerupController.vStartGeneratingPowerups();
 
 		StartCoroutine(ReapplyTileStatusEffects());
 	}
@@ -1095,7 +1095,7 @@ public IEnumerator ReapplyTileStatusEffects() {
 		ResetSelection();
 		m_RoundInfo.turnOwner.resetSelectedTiles();
 		TileSpawner.getCmp().vGenerateTilePool(m_BattleInfo.board.Slots.Count);
-		((PowerUp)m_powerupController).vStartGeneratingPowerups();
+		m_powerupController.vStartGeneratingPowerups();
 		StartCoroutine(ReapplyTileStatusEffects());
 		if (SaveGameData.iShuffles < 1)
 		{
@@ -1358,7 +1358,7 @@ public void UpdateStateRoundActive() {
 		if ( !this.Player.IsAlive ) {
             foreach (CharacterBase enemy in this.Enemies) {
                 if (enemy.IsAlive == true) {
-                    m_BattleInfo.winner = (CharacterBase)enemy;
+                    m_BattleInfo.winner = enemy;
                     break;
                 }
             }
@@ -1781,7 +1781,7 @@ public void UpdateStateRoundActive() {
 		{
 			NGUITools.SetActive(m_tutorialController.Level1Diagram2.gameObject, false);
 		}
-		if ((Object)this.Board) {
+		if (this.Board) {
     		this.Board.ApplyPowers( info );
   		}
 
