@@ -72,7 +72,7 @@ public static class EnemyLibrary
 				// rest of the load.
 				foreach (var pair in Monsters.Entries)
 				{
-					CodexCollection.CodexEntry entry = pair.Value as CodexCollection.CodexEntry;
+					CodexCollection.CodexEntry entry = pair.Value;
 
 					CharacterBaseInfo cbi = new CharacterBaseInfo();
 					CodexUtility.AutoMapToObject(entry, cbi, true);

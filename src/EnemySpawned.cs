@@ -525,7 +525,7 @@ public class EnemySpawned : CharacterBase {
 
                         // Use intelligence as a linear chance for mapping the ai score
                         // choice to number from a pool of the highest scoring tile choices.
-                        float fAIPercent = (float)Info.intelligence / 100.0f;
+                        float fAIPercent = Info.intelligence / 100.0f;
                         int nChooseFromScore = (int)Math.Round(fAIPercent * (m_aTileScoreList.Count - 1));
                         if (nChooseFromScore >= m_aTileScoreList.Count) {
                             nChooseFromScore = (m_aTileScoreList.Count - 1);

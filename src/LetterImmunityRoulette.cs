@@ -40,16 +40,16 @@ public class LetterImmunityRoulette : Spell
             //Make sure we pick only letters that needbe weakned - vowels and X,K,J,Z and Q are impossible and/or too easy!
             while (
 
-                letterImmunityEffect.weaknessLetter == (char)'X'||
-                letterImmunityEffect.weaknessLetter == (char)'Q'||
-                letterImmunityEffect.weaknessLetter == (char)'U'||
-                letterImmunityEffect.weaknessLetter == (char)'I'||
-                letterImmunityEffect.weaknessLetter == (char)'O'||
-                letterImmunityEffect.weaknessLetter == (char)'K'||
-                letterImmunityEffect.weaknessLetter == (char)'J'||
-                letterImmunityEffect.weaknessLetter == (char)'E'||
-                letterImmunityEffect.weaknessLetter == (char)'V'||
-                letterImmunityEffect.weaknessLetter == (char)'Z'
+                letterImmunityEffect.weaknessLetter == 'X'||
+                letterImmunityEffect.weaknessLetter == 'Q'||
+                letterImmunityEffect.weaknessLetter == 'U'||
+                letterImmunityEffect.weaknessLetter == 'I'||
+                letterImmunityEffect.weaknessLetter == 'O'||
+                letterImmunityEffect.weaknessLetter == 'K'||
+                letterImmunityEffect.weaknessLetter == 'J'||
+                letterImmunityEffect.weaknessLetter == 'E'||
+                letterImmunityEffect.weaknessLetter == 'V'||
+                letterImmunityEffect.weaknessLetter == 'Z'
 
 
             )
