@@ -282,9 +282,7 @@ public class AARManager : MonoBehaviour
 			iWordScore += 23;
 		}
 		
-		int iTempScore = 100 * iWordScore;
-		
-		return iTempScore;		
+		return 100 * iWordScore;
 	}
 	//Get a number from 0-1 that represents how much health the player has left
 	float GetHealthLeft()

@@ -48,8 +48,7 @@ public class NGUIBubbleTextSpawner : MonoBehaviour
 		shape.transform.localPosition = new Vector3(0, 0, 0);
 		shape.transform.Rotate(0, 0, rndRot);
 		
-		FadeAndDestroy fad = shape.GetComponent<FadeAndDestroy>();
-		return fad;
+		return shape.GetComponent<FadeAndDestroy>();
 	}
 
 	public static FadeAndDestroy powInstance(Transform parentTransform)
@@ -60,7 +59,6 @@ public class NGUIBubbleTextSpawner : MonoBehaviour
 		shape.transform.localPosition = new Vector3(0, 0, 0);
 		shape.transform.Rotate(0, 0, 0);
 		
-		FadeAndDestroy fad = shape.GetComponent<FadeAndDestroy>();
-		return fad;
+		return shape.GetComponent<FadeAndDestroy>();
 	}
 }

@@ -267,13 +267,11 @@ public class StatSystem : MonoBehaviour
 
     public static float fRollForHealth(int nPlayerLevel)
     {
-        float fGain = UnityEngine.Random.Range(m_aLevelInfo[nPlayerLevel].fHealthGain_Min, m_aLevelInfo[nPlayerLevel].fHealthGain_Max);
-        return fGain;
+        return UnityEngine.Random.Range(m_aLevelInfo[nPlayerLevel].fHealthGain_Min, m_aLevelInfo[nPlayerLevel].fHealthGain_Max);
     }
 
     public static float fRollForAttack(int nPlayerLevel)
     {
-        float fGain = UnityEngine.Random.Range(m_aLevelInfo[nPlayerLevel].fAttackGain_Min, m_aLevelInfo[nPlayerLevel].fAttackGain_Max);
-        return fGain;
+        return UnityEngine.Random.Range(m_aLevelInfo[nPlayerLevel].fAttackGain_Min, m_aLevelInfo[nPlayerLevel].fAttackGain_Max);
     }
 }
