@@ -661,14 +661,14 @@ public class TutorialController : MonoBehaviour
 	public bool ProcessWord(string selectedWord) //checks word against the tutorial word
 	{
 		string word = "THINK";
-		bool flag = false;
+		bool bCorrectWord = false;
 		
 		if(selectedWord == word)
 		{
-			flag = true;
+			bCorrectWord = true;
 			InitialTutorialOnClick();
 		}
-		return flag;
+		return bCorrectWord;
 	}
 	
 	public void ProcessAttack()
