@@ -198,8 +198,7 @@ public class TutorialController : MonoBehaviour
 				bDarknessOn = false;
 				
 				Arrow.SetActive(true);
-				Vector3 temp = new Vector3(7.0f, -3.75f, 50.0f);
-				Arrow.transform.position = temp;
+				Arrow.transform.position = new Vector3(7.0f, -3.75f, 50.0f);
 				
 				StartCoroutine(vInitialTutorial(text, null, true, true , 0f, null, true, true, true, false, false));
 			}
@@ -444,8 +443,7 @@ public class TutorialController : MonoBehaviour
 		{
 			Arrow.SetActive(true);			
 			NGUITools.AdjustDepth(Arrow, 75);
-			Vector3 temp = new Vector3(1.1f, 3.0f, 50.0f);
-			Arrow.transform.position = temp;
+			Arrow.transform.position = new Vector3(1.1f, 3.0f, 50.0f);
 		}
 		
 		GameObject button = m_tutorial.GetComponentInChildren<UIButton>().transform.gameObject;
@@ -600,10 +598,8 @@ public class TutorialController : MonoBehaviour
 		{
 			if(letter == "T")
 			{
-				Vector3 temp = tilePool[5].gameObject.transform.position;
-				Vector3 temp2 = new Vector3(0.0f,2.0f, 0.0f);
-				Arrow.transform.position = temp;
-				Arrow.transform.position += temp2;
+				Arrow.transform.position = tilePool[5].gameObject.transform.position;
+				Arrow.transform.position += new Vector3(0.0f,2.0f, 0.0f);
 				Debug.Log("Selected T");
 				return false;
 			}
@@ -612,10 +608,8 @@ public class TutorialController : MonoBehaviour
 		{
 			if(letter == "H")
 			{
-				Vector3 temp = tilePool[2].gameObject.transform.position;
-				Vector3 temp2 = new Vector3(0.0f,2.0f, 0.0f);
-				Arrow.transform.position = temp;
-				Arrow.transform.position += temp2;
+				Arrow.transform.position = tilePool[2].gameObject.transform.position;
+				Arrow.transform.position += new Vector3(0.0f,2.0f, 0.0f);
 				Debug.Log("Selected H");
 				return false;
 			}	
@@ -624,10 +618,8 @@ public class TutorialController : MonoBehaviour
 		{
 			if(letter == "I")
 			{
-				Vector3 temp = tilePool[4].gameObject.transform.position;
-				Vector3 temp2 = new Vector3(0.0f,2.0f, 0.0f);
-				Arrow.transform.position = temp;
-				Arrow.transform.position += temp2;
+				Arrow.transform.position = tilePool[4].gameObject.transform.position;
+				Arrow.transform.position += new Vector3(0.0f,2.0f, 0.0f);
 				Debug.Log("Selected I");
 				return false;
 			}	
@@ -636,10 +628,8 @@ public class TutorialController : MonoBehaviour
 		{
 			if(letter == "N")
 			{
-				Vector3 temp = tilePool[0].gameObject.transform.position;
-				Vector3 temp2 = new Vector3(0.0f,2.0f, 0.0f);
-				Arrow.transform.position = temp;
-				Arrow.transform.position += temp2;
+				Arrow.transform.position = tilePool[0].gameObject.transform.position;
+				Arrow.transform.position += new Vector3(0.0f,2.0f, 0.0f);
 				Debug.Log("Selected N");
 				return false;
 			}	
