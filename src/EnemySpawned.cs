@@ -420,10 +420,7 @@ public class EnemySpawned : CharacterBase {
                         List<Tile> letterTiles = new List<Tile>(m_SelectedTiles);
 
                         CTileWord tileWord = new CTileWord();
-                        char letter;
-                        foreach (char currentLetter in word) {
-                            letter = currentLetter;
-
+                        foreach (char letter in word) {
                             foreach (Tile thisTile in letterTiles) {
                                 if (thisTile.letter == letter) {
                                     letterTiles.Remove(thisTile);
@@ -998,9 +995,7 @@ public class EnemySpawned : CharacterBase {
                 tileLetters += tile.letter;
             }
 
-            char letter;
-            foreach (char currentLetter in tileLetters) {
-                letter = currentLetter;
+            foreach (char letter in tileLetters) {
                 int index = m_disallowedLetters.IndexOf(letter);
                 if (index >= 0) {
                     m_disallowedLetters = m_disallowedLetters.Remove(index, 1);
