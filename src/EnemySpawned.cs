@@ -352,16 +352,16 @@ public class EnemySpawned : CharacterBase {
 			{
 				if( m_fShakeSpeedTimer <= 0 )
 				{
-					Vector3 v3 = m_CharacterTrans ? Vector3.zero : m_vHomePosition;
-					v3.x += m_fShakeAmount * UnityEngine.Random.Range( -1f, 1f );
-					v3.y += m_fShakeAmount * UnityEngine.Random.Range( -1f, 1f );
+					Vector3 shakePos = m_CharacterTrans ? Vector3.zero : m_vHomePosition;
+					shakePos.x += m_fShakeAmount * UnityEngine.Random.Range( -1f, 1f );
+					shakePos.y += m_fShakeAmount * UnityEngine.Random.Range( -1f, 1f );
 					if( m_CharacterTrans )
 					{
-						m_CharacterTrans.localPosition = v3;
+						m_CharacterTrans.localPosition = shakePos;
 					}
 					else
 					{
-						transform.localPosition = v3;
+						transform.localPosition = shakePos;
 					}
 					m_fShakeSpeedTimer += m_fShakeSpeed;
 				}
@@ -873,19 +873,19 @@ public class EnemySpawned : CharacterBase {
 
         if (ability == null && this.Info.abilitiesList.Contains("duplicate"))
         {
-            Duplicate d = new Duplicate(this);
-            if (d.CanExecute())
+            Duplicate duplicate = new Duplicate(this);
+            if (duplicate.CanExecute())
             {
-                ability = d;
+                ability = duplicate;
             }
         }
 
         if (ability == null && this.Info.abilitiesList.Contains("speed_up"))
         {
-            SpeedUp s = new SpeedUp(this);
-            if (s.CanExecute())
+            SpeedUp speedUp = new SpeedUp(this);
+            if (speedUp.CanExecute())
             {
-                ability = s;
+                ability = speedUp;
             }
         }
 
