@@ -21,13 +21,13 @@ public class CodexCollection : CodexDocument
         public CodexEntry(string id, JSON node)
             : base(id, node["id"] as string)
         {
-            foreach (KeyValuePair<string, object> obj in node.fields)
+            foreach (KeyValuePair<string, object> field in node.fields)
             {
                 // On a duplicate field name the first value is kept and later ones only log a
                 // warning.
-                if (!m_oValues.ContainsKey(obj.Key))
-                    m_oValues[obj.Key] = obj.Value;
-                else Debug.LogWarning("[Codex] Encountered a duplicate value \"" + obj.Key + "\" in character \"" + Name +"\".");
+                if (!m_oValues.ContainsKey(field.Key))
+                    m_oValues[field.Key] = field.Value;
+                else Debug.LogWarning("[Codex] Encountered a duplicate value \"" + field.Key + "\" in character \"" + Name +"\".");
             }
         }
 

@@ -15,9 +15,9 @@ public class Player : CharacterBase
 		Reset();
 		if(m_HealthBar == null )
 		{
-			foreach( Transform obj in transform )
+			foreach( Transform child in transform )
 			{
-				m_HealthBar = obj.gameObject.GetComponent<HealthBar>();
+				m_HealthBar = child.gameObject.GetComponent<HealthBar>();
 				if( m_HealthBar != null )
 					break;
 			}
