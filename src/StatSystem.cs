@@ -150,7 +150,7 @@ public class StatSystem : MonoBehaviour
 				if(attackerChar.IsPlayer())
 				{
 					SaveGameData.m_nPowerHealUsed ++;
-					Achievements.UpdateAchievementProgress("healer", SaveGameData.m_nPowerHealUsed / 25.0f * knLevelXP_1);
+					Achievements.UpdateAchievementProgress("healer", SaveGameData.m_nPowerHealUsed / 25.0f * 100.0f);
 					// Override for player to a fixed amount.
 					healAmount = 6.0f;
 				}
@@ -184,7 +184,7 @@ public class StatSystem : MonoBehaviour
 				{
 
 					SaveGameData.m_nPowerDrainUsed ++;
-					Achievements.UpdateAchievementProgress("vampire", SaveGameData.m_nPowerDrainUsed / 25.0f * knLevelXP_1);
+					Achievements.UpdateAchievementProgress("vampire", SaveGameData.m_nPowerDrainUsed / 25.0f * 100.0f);
 				}
 
 				attackerChar.vAddHealth(attackInfo.damageAmount);
@@ -201,7 +201,7 @@ public class StatSystem : MonoBehaviour
 					{
 						
 						SaveGameData.m_nPowerFreezeUsed ++;
-						Achievements.UpdateAchievementProgress("ice_cold", SaveGameData.m_nPowerFreezeUsed / 25.0f * knLevelXP_1);
+						Achievements.UpdateAchievementProgress("ice_cold", SaveGameData.m_nPowerFreezeUsed / 25.0f * 100.0f);
 					}
 
 					enemyChar.bFreezeActive = true;
@@ -214,7 +214,7 @@ public class StatSystem : MonoBehaviour
 				{
 					
 					SaveGameData.m_nPowerDoubleUsed ++;
-					Achievements.UpdateAchievementProgress("buffer", SaveGameData.m_nPowerDoubleUsed / 25.0f * knLevelXP_1);
+					Achievements.UpdateAchievementProgress("buffer", SaveGameData.m_nPowerDoubleUsed / 25.0f * 100.0f);
 				}
 
 				DoDamage(attackInfo);
