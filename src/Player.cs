@@ -123,8 +123,7 @@ public class Player : CharacterBase
 	{
 		WordAttackInfo wordAttack = new WordAttackInfo();
 		wordAttack.tiles = m_SelectedTiles;
-		string word = StatSystem.tilesToWord( m_SelectedTiles );
-		wordAttack.word = word;
+		wordAttack.word = StatSystem.tilesToWord( m_SelectedTiles );
 		wordAttack.damageTargets.Add(cbEnemy);
 		PerformWordAttack( wordAttack );
 	}
