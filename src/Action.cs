@@ -36,7 +36,7 @@ public class Action
                 {
                     label.text = info.message;
                     label.alpha = 1.0f;
-                    TweenAlpha tweenalpha = TweenAlpha.Begin(label.gameObject, info.actionTime, 0.0f);
+                    TweenAlpha.Begin(label.gameObject, info.actionTime, 0.0f);
                 }
 
             }

@@ -1205,7 +1205,7 @@ public IEnumerator ReapplyTileStatusEffects() {
 			NGUITools.SetActive(AAR.pan_ReportCard.gameObject, true);
 			yield return new WaitForSeconds(0.01f);
 		} else {//player didn't win
-			AudioSource snd = sfxPlayer.PlayNamedSound("Fail", 0.3f);
+			sfxPlayer.PlayNamedSound("Fail", 0.3f);
 			float OutroFailLength = 0.5f;
 			yield return new WaitForSeconds(OutroFailLength);
 		}

@@ -218,13 +218,13 @@ public class CharacterBase : MonoBehaviour
 			NGUIBubbleText text = NGUIBubbleTextSpawner.createNew(damageTxt, "-"+SaveGameData.m_iTotalWordScore.ToString("0"), targetPos, false, 0.5f, 480, 1);
 
 			//display sword slice attack animation
-			FadeAndDestroy deadlyAttack1 = NGUIBubbleTextSpawner.slashInstance(transform);
+			NGUIBubbleTextSpawner.slashInstance(transform);
 			
             //check it critical
             if (damageInfo.fDamage > 10)
             {
                 //display critical animation
-                FadeAndDestroy deadlyAttack2 = NGUIBubbleTextSpawner.powInstance(transform);
+                NGUIBubbleTextSpawner.powInstance(transform);
             }
             text.vSetFontSize(32);
 			text.vSetFontColor(255,0,0);
